@@ -1,0 +1,238 @@
+using System;
+using System.Globalization;
+using System.ComponentModel;
+namespace Geoids
+{
+	/// <summary>
+	/// Shows a latitude in decimal degrees as degrees, minutes and seconds with an N or S suffix,
+	/// and parses such text back.
+	/// </summary>
+	public class FieldLatConverter : TypeConverter 
+	{    
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture,object value,Type destinationType) 
+		{
+			int i,i1;
+			if (destinationType == typeof(string) && value is double) 
+			{	
+				double res=(double)value;
+				bool sign=false;
+				if(res<0)
+				{
+					sign = true;
+					res=-res;
+				}
+				// Split the absolute value so the sign is carried only by the hemisphere letter.
+				// Example: -12.5 gives 12° 30' 00.00000" S.
+				i=(int)(res);
+				res = (res-i)*60;
+				i1=(int)res;
+				res = (res - i1)* 60;
+				// Rounds seconds to five decimals, so 59.999999 can become 60 and has to carry
+				// into minutes and then degrees.
+				res=((int)(res * 1e5+0.5))/1e5;
+				if (res >=60)
+				{
+					res = 0;
+					i1++;
+					if(i1>=60)
+					{
+						i1=0;
+						i++;
+					}
+				}
+				// Degrees are padded to two digits, enough for latitudes up to 90.
+				string so = String.Format("{0:00}",i);
+				string ss1 = String.Format("{0:00}",i1);
+				string ss2 = String.Format("{0:00.00000}",res);
+				string s1="N";
+				if(sign)
+					s1="S";
+				string st = String.Format("{0}° {1}' {2}\" {3}",so,ss1,ss2,s1);
+				return st;
+			}
+			return base.ConvertTo(context, culture, value, destinationType); 
+		} 
+		
+		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+		{
+			if (sourceType == typeof(string)) 
+			{
+				return true;
+			}
+			return base.CanConvertFrom(context,sourceType);
+		}
+		
+		
+		/// <summary>
+		/// Accepts text split on °, ' and ", so the parts count tells which fields are present.
+		/// Four parts mean degrees, minutes, seconds and suffix.
+		/// </summary>
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) 
+		{
+			if (value is string) 
+			{
+				char[] delim={'°','\'','"'};
+				string[] buf;
+				string val=(string)value;
+				buf = val.Split(delim);
+				if(buf.Length == 4)
+				{
+					double dLat = Convert.ToDouble(buf[0]);	
+					double dLat1 = Convert.ToDouble(buf[1]);
+					double dLat2 = Convert.ToDouble(buf[2]);
+					bool sign = false; 
+					// Any S in the suffix makes the value negative. With no suffix the sign typed
+					// on the degrees is kept.
+					if(buf[3].Contains("S"))
+						sign = true;
+					// Minutes and seconds add to the magnitude. Example: 10° 30' 36" gives 10 +
+					// 0.5 + 0.01 = 10.51.
+					dLat = dLat + dLat1/60 + dLat2/3600;
+					
+					if (sign)
+						dLat =-dLat;
+					
+					return dLat;
+				}
+				if(buf.Length == 3)
+				{
+					double dLat = Convert.ToDouble(buf[0]);	
+					double dLat1 = Convert.ToDouble(buf[1]);
+					bool sign = false; 
+					if(buf[2].Contains("S"))
+						sign = true;
+					dLat = dLat + dLat1/60;
+					
+					if (sign)
+						dLat =-dLat;
+					
+					return dLat;
+				}
+				if(buf.Length == 2)
+				{
+					double dLat = Convert.ToDouble(buf[0]);	
+					if(buf[1].Contains("S"))
+						dLat =-dLat;
+					return dLat;
+				}
+				if(buf.Length == 1)
+				{
+					double dLat = Convert.ToDouble(buf[0]);	
+					return dLat;
+				}
+			}
+			return base.ConvertFrom(context, culture, value); 
+		}
+	}
+	
+	/// <summary>
+	/// Same as the latitude converter but for longitude, using three-digit degrees and E or W.
+	/// </summary>
+	public class FieldLongConverter : TypeConverter
+	{
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture,object value,Type destinationType) 
+		{
+			int i,i1;
+			if (destinationType == typeof(string) && value is double) 
+			{	
+				double res=(double)value;
+				bool sign=false;
+				if(res<0)
+				{
+					sign = true;
+					res=-res;
+				}
+				i=(int)(res);
+				res = (res-i)*60;
+				i1=(int)res;
+				res = (res - i1)* 60;
+				res=((int)(res * 1e5+0.5))/1e5;
+				if (res >=60)
+				{
+					res = 0;
+					i1++;
+					if(i1>=60)
+					{
+						i1=0;
+						i++;
+					}
+				}
+				string so = String.Format("{0:000}",i);
+				string ss1 = String.Format("{0:00}",i1);
+				string ss2 = String.Format("{0:00.00000}",res);
+				string s1="E";
+				if(sign)
+					s1="W";
+				// Unlike latitude, there is no space before the hemisphere letter.
+				string st = String.Format("{0}° {1}' {2}\"{3}",so,ss1,ss2,s1);
+				return st;
+			}
+			return base.ConvertTo(context, culture, value, destinationType); 
+		} 
+		
+		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+		{
+			if (sourceType == typeof(string)) 
+			{
+				return true;
+			}
+			return base.CanConvertFrom(context,sourceType);
+		}
+		
+		
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			if (value is string) 
+			{
+				char[] delim={'°','\'','"'};
+				string[] buf;				
+				string val = (string)value;
+				buf = val.Split(delim);
+				if (buf.Length == 4)
+				{
+					double dLong = Convert.ToDouble(buf[0]);	
+					double dLong1 = Convert.ToDouble(buf[1]);
+					double dLong2 = Convert.ToDouble(buf[2]);
+					
+					bool sign = false; 
+					if(buf[3].Contains("W"))
+						sign = true;
+					dLong = dLong + dLong1/60 + dLong2/3600;
+					
+					
+					if (sign)
+						dLong =-dLong;
+					
+					return dLong;
+				}
+				if(buf.Length == 3)
+				{
+					double dLong = Convert.ToDouble(buf[0]);	
+					double dLong1 = Convert.ToDouble(buf[1]);
+					bool sign = false; 
+					if(buf[2].Contains("W"))
+						sign = true;
+					dLong = dLong + dLong1/60;
+					
+					if (sign)
+						dLong =-dLong;
+					
+					return dLong;
+				}
+				if(buf.Length == 2)
+				{
+					double dLong = Convert.ToDouble(buf[0]);	
+					if(buf[1].Contains("W"))
+						dLong =-dLong;
+					return dLong;
+				}
+				if(buf.Length == 1)
+				{
+					double dLong = Convert.ToDouble(buf[0]);	
+					return dLong;
+				}
+			}
+			return base.ConvertFrom(context,culture,value);
+		}
+	}
+}
