@@ -12,6 +12,6 @@ namespace Geoids
 	[TypeConverter(typeof(GlobalizedEnumConverter<LinearUnit>))]
 	public enum LinearUnit{Meters, Feet, SurveyFeet};
 	public enum EllipsoidType{WGS84, Local};
-	public enum InterpolationType{biquadratic, bilinear, bispline};
+	public enum InterpolationType{Biquadratic, Bilinear, Bispline, None};
 
 }

@@ -197,7 +197,7 @@ namespace Geoids
                     if (commonStreamTmp!=null && commonStreamTmp.TmpFile != null && commonStreamTmp.TmpFile != string.Empty && commonStreamTmp.DataStream != null)
                     {
                         commonStreamTmp.DataStream.Close();
-                        if (commonStreamTmp.FileType != eType_File.GEO)
+                        if (commonStreamTmp.FileType != TypeOfFile.GEO)
                         {
                             File.Delete(commonStreamTmp.TmpFile);
                         }
@@ -256,7 +256,7 @@ namespace Geoids
                     // Non-GEO input goes through MaximizeArea and is then written as a .geo file
                     // with a unique name in the temp folder. The file is kept in TmpFile so it can
                     // be deleted on the next open or on close.
-                    if (commonStreamTmp.FileType != eType_File.GEO)
+                    if (commonStreamTmp.FileType != TypeOfFile.GEO)
                     {
                         commonStreamTmp.Header.MaximizeArea();
 
@@ -802,7 +802,7 @@ namespace Geoids
             {
                 for(int j = polyline.TablePoly[k]; j < polyline.TablePoly[k+1]; j++)
                 {
-                    GeoPoint currentGeoPoint = new GeoPoint(polyline.Pts[j].X, polyline.Pts[j].Y);
+                    GeoPoint currentGeoPoint = new GeoPoint(polyline.Pts[j].Y, polyline.Pts[j].X);
                     System.Drawing.Point currentPictPoint = pictureGeodataTransl.GeodataCoordinateToPictureCoordinate(currentGeoPoint);
 
                     if (!currentPictPoint.IsEmpty)
@@ -882,7 +882,7 @@ namespace Geoids
                 {
                     commonStream.DataStream.Close();
                 }
-                if (commonStream.FileType != eType_File.GEO)
+                if (commonStream.FileType != TypeOfFile.GEO)
                 {
                     File.Delete(commonStream.TmpFile);
                 }

@@ -28,6 +28,17 @@ namespace Geoids.Properties {
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Meters")]
+        public global::Geoids.LinearUnit LinearUnit {
+            get {
+                return ((global::Geoids.LinearUnit)(this["LinearUnit"]));
+            }
+            set {
+                this["LinearUnit"] = value;
+            }
+        }
     }
 }
 namespace Geoids {
