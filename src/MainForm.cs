@@ -325,6 +325,7 @@ namespace Geoids
             // SelectAll; the lookup dialog takes its default centre point from headerSelection.
             gridHeader.IniInfo(ref this.commonStream);
             HeaderGrid.SelectedObject = gridHeader;
+            HeaderGrid.Refresh();
             headerSelection.SelectAll(gridHeader);
 
         }
@@ -1061,6 +1062,7 @@ namespace Geoids
                     // GridSelection; the lookup dialog also reads its centre.
                     headerSelection.SelectRectangle(selectionGrid);
                     GridSelection.SelectedObject = headerSelection;
+                    GridSelection.Refresh();
 
                     this.Refresh();
                 }
