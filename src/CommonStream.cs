@@ -166,8 +166,9 @@ namespace Geoids
                     {
                         int index = lat * this.Header.NbPointLong + lon;
                         writer.Write(fromList ? heights[index] : this.MapHeight(index));
-                        this.AdvanceProgress(progressbar, index);
+                        this.ValueProgress += this.ScaleIncrementProgressbar;
                     }
+                    this.ShowProgress(progressbar);
                 }
                 writer.Write((byte)Header.Etb);
             }
@@ -195,8 +196,9 @@ namespace Geoids
                     {
                         int index = lat * this.Header.NbPointLong + lon;
                         writer.WriteLine(FormatGsf(this.MapHeight(index) / 1000.0));
-                        this.AdvanceProgress(progressbar, index);
+                        this.ValueProgress += this.ScaleIncrementProgressbar;
                     }
+                    this.ShowProgress(progressbar);
                 }
             }
         }
@@ -215,14 +217,13 @@ namespace Geoids
             return degrees < 0 ? 360 - Math.Abs(degrees) : degrees;
         }
 
-        private void AdvanceProgress(ToolStripProgressBar progressbar, int index)
+        /// <summary>
+        /// Shows the progress after each row, never past the bar's maximum.
+        /// </summary>
+        private void ShowProgress(ToolStripProgressBar progressbar)
         {
-            this.ValueProgress += this.ScaleIncrementProgressbar;
-            if (Math.IEEERemainder(index, 1000) == 0)
-            {
-                progressbar.Value = (int)Math.Min(this.ValueProgress, progressbar.Maximum);
-                Application.DoEvents();
-            }
+            progressbar.Value = (int)Math.Min(this.ValueProgress, progressbar.Maximum);
+            Application.DoEvents();
         }
 
         /// <summary>

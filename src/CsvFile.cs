@@ -102,7 +102,7 @@ namespace Geoids
                                     Header.EastLong = longitudePoint;
                                 if (altitudePoint > Header.MaxHeigth)
                                     Header.MaxHeigth = altitudePoint;
-                                else if (altitudePoint < Header.MinHeigth)
+                                if (altitudePoint < Header.MinHeigth)
                                     Header.MinHeigth = altitudePoint;
                                 this.ValueProgress += this.ScaleIncrementProgressbar;
                             }
@@ -203,11 +203,11 @@ namespace Geoids
             Header.LatStep = datalongstep[indexStepLat];
             Header.LongStep = dataLatstep[indexStepLong];
 
-            // NbPointLong is the latitude span over LatStep plus one, so 40 to 50 degrees at 0.5
-            // gives 21. NbPointLat is the point count divided by that in integer division, so 441
-            // points give 21.
-            Header.NbPointLong = (short)Math.Round((Header.NorthLat - Header.SouthLat) / Header.LatStep + 1, 0);
-            Header.NbPointLat = (short)Math.Round((decimal)(points.Count / (Header.NbPointLong)), 0);
+            // NbPointLat is the latitude span over LatStep plus one, so 40 to 50 degrees at 0.5
+            // gives 21; NbPointLong is the longitude span over LongStep plus one, so that a point
+            // missing from the file leaves an empty cell.
+            Header.NbPointLat = (short)Math.Round((Header.NorthLat - Header.SouthLat) / Header.LatStep + 1, 0);
+            Header.NbPointLong = (short)Math.Round(Math.Abs((Header.WestLong - Header.EastLong) / Header.LongStep) + 1, 0);
 
             // Both differences have the same magnitude, so the strict comparison never holds and
             // the bounds are always swapped, leaving the smallest longitude in WestLong.
@@ -240,10 +240,10 @@ namespace Geoids
         }
 
         /// <summary>
-        /// Fills every cell with the placeholder 9999999, then places the points. lat is the
-        /// longitude offset from EastLong over LatStep, and lon is the latitude offset from
-        /// NorthLat over LongStep, both rounded and made positive. A height is stored only when
-        /// both offsets fall within epsilon of whole steps; any other point is dropped.
+        /// Fills every cell with the empty-cell marker, then places the points, rows from the
+        /// south. lat is the latitude offset from SouthLat over LatStep, and lon is the longitude
+        /// offset from WestLong over LongStep, both rounded and made positive. A height is stored
+        /// only when both offsets fall within epsilon of whole steps; any other point is dropped.
         /// </summary>
         private List<int> AddListeHt()
         {
@@ -252,19 +252,19 @@ namespace Geoids
             double restlong, restlat;
             for (int i = 0; i < Header.NbPointLat; i++)
                 for (int j = 0; j < Header.NbPointLong; j++)
-                    listAltitudeFile.Add(9999999);
+                    listAltitudeFile.Add(CGNSSGeoidBadHeight);
 
             // pour chaque point lu dans le fichier csv
             for (int i = 0; i < points.Count; i++)
             {
-                restlat = Header.NorthLat - points[i].Lat;
-                restlong = points[i].Long - Header.EastLong;
-                lat = (int)Math.Abs(Math.Round(restlong / Header.LatStep, 0));
-                lon = (int)Math.Abs(Math.Round(restlat / Header.LongStep, 0));
+                restlat = points[i].Lat - Header.SouthLat;
+                restlong = points[i].Long - Header.WestLong;
+                lat = (int)Math.Abs(Math.Round(restlat / Header.LatStep, 0));
+                lon = (int)Math.Abs(Math.Round(restlong / Header.LongStep, 0));
                 if (lat <= Header.NbPointLat &&
                     lon <= Header.NbPointLong &&
-                    Math.Abs((Math.Abs(lat * Header.LatStep) - Math.Abs(restlong))) < epsilon &&
-                    Math.Abs((Math.Abs(lon * Header.LongStep) - Math.Abs(restlat))) < epsilon)
+                    Math.Abs((Math.Abs(lat * Header.LatStep) - Math.Abs(restlat))) < epsilon &&
+                    Math.Abs((Math.Abs(lon * Header.LongStep) - Math.Abs(restlong))) < epsilon)
                     listAltitudeFile[lon + ( lat * Header.NbPointLong)] = (listAltitudeCsv[i]);
 
             }
