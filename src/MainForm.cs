@@ -656,10 +656,11 @@ namespace Geoids
                         }
 
                         // The bar and DoEvents run only when htID passes 1000 × ctrMessagePointId,
-                        // and that counter grows by 2, so roughly once every 2000 indices.
+                        // and that counter grows by 2, so roughly once every 2000 indices. The bar
+                        // stops at its maximum when a reader's estimate of the work falls short.
                         if ((htID > ctrMessagePointId * 100 * 10)) //pour la barre de progression.
                         {
-                            this.ProgressBar.Value = (int)(pcommonStream.ValueProgress);
+                            this.ProgressBar.Value = (int)Math.Min(pcommonStream.ValueProgress, this.ProgressBar.Maximum);
                             System.Windows.Forms.Application.DoEvents();
                             ctrMessagePointId = ctrMessagePointId + 2;
                         }

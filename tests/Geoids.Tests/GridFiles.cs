@@ -68,15 +68,16 @@ namespace Geoids.Tests
         /// Opens the file as MainForm.OpenToolStripMenuItem_Click does: a converted input is
         /// written to a temporary .geo that then holds the heights.
         /// </summary>
-        public static CommonStream Open(CommonStream stream, string path)
+        public static CommonStream Open(CommonStream stream, string path, ToolStripProgressBar progressbar = null)
         {
             stream.FileName = path;
-            System.Collections.Generic.List<int> heights = stream.OpenFile(new ToolStripProgressBar());
+            progressbar = progressbar ?? new ToolStripProgressBar();
+            System.Collections.Generic.List<int> heights = stream.OpenFile(progressbar);
             if (stream.FileType != TypeOfFile.GEO)
             {
                 stream.Header.MaximizeArea();
                 stream.TmpFile = TempPath(".geo");
-                stream.SaveInGeo(stream.TmpFile, heights, false, true, new ToolStripProgressBar());
+                stream.SaveInGeo(stream.TmpFile, heights, false, true, progressbar);
             }
             else
             {

@@ -42,13 +42,11 @@ namespace Geoids.Tests
         public void OpenedGridIsDrawnWithItsScaleAndCoastlinesInPlace()
         {
             string path = GridFiles.WriteGeo(35, 60, -10, 30, 51, 81, (i, j) => i > 20 && i < 25 && j > 20 && j < 25 ? CommonStream.CGNSSGeoidBadHeight : 500 * j);
-            CommonStream stream = GridFiles.OpenGeo(path);
             using (MainForm form = new MainForm())
             {
                 form.Show();
                 Application.DoEvents();
-                // As after GeoFile.OpenFile on the window's own progress bar
-                ((ToolStripProgressBar)Field(form, "ProgressBar")).Maximum = int.MaxValue;
+                CommonStream stream = GridFiles.Open(new GeoFile(), path, (ToolStripProgressBar)Field(form, "ProgressBar"));
                 Call(form, "GetColorScale", stream);
                 Call(form, "CreateImg", stream);
                 Assert.Equal("40.000 m", ((Label)Field(form, "level0")).Text);
@@ -78,8 +76,26 @@ namespace Geoids.Tests
                 Assert.True(inside > 100);
                 Assert.True(drawn > inside * 9 / 10, drawn + " of " + inside);
                 form.Close();
+                stream.Dispose();
             }
-            stream.Dispose();
+        }
+
+        [Fact]
+        public void CsvOfShortLinesIsDrawnWithoutOverrunningTheProgressBar()
+        {
+            string[] lines = new string[4800];
+            for (int i = 0; i < lines.Length; i++)
+                lines[i] = (i % 80) + "," + (60 - i / 80) + "," + (i % 7);
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                CommonStream stream = GridFiles.Open(new CsvFile(), GridFiles.WriteText(".csv", lines), (ToolStripProgressBar)Field(form, "ProgressBar"));
+                Call(form, "GetColorScale", stream);
+                Call(form, "CreateImg", stream);
+                Assert.Equal(80, ((Bitmap)Field(form, "bitmapHeigth")).Width);
+                form.Close();
+                stream.Dispose();
+            }
         }
 
         static bool IsDark(Bitmap picture, Point p)
