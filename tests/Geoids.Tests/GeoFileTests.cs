@@ -34,6 +34,7 @@ namespace Geoids.Tests
             gridHeader.IniInfo(ref stream);
             Assert.Equal("50° 00' 00.00000\" N", gridHeader.NorthLatitude);
             Assert.Equal("005° 00' 00.00000\"W", gridHeader.WestLongitude);
+            Assert.Equal("1° 00.00'", gridHeader.LatitudeStep);
             Assert.Equal(InterpolationType.Bilinear, gridHeader.InterpolationMethod);
             stream.Dispose();
         }
