@@ -23,7 +23,7 @@ namespace Geoids
 
             Label labelVersion = new Label();
             labelVersion.Name = "labelVersion";
-            labelVersion.Text = "Version " + Application.ProductVersion;
+            labelVersion.Text = "Version " + assembly.GetName().Version;
             labelVersion.SetBounds(12, 36, 300, 20);
 
             Label labelCopyright = new Label();

@@ -117,6 +117,7 @@ namespace Geoids.Tests
             {
                 about.Show();
                 Assert.Contains("Geoids", about.Text);
+                Assert.Equal("Version 1.0.0.0", about.Controls.Find("labelVersion", true)[0].Text);
                 ((Button)about.Controls.Find("okButton", true)[0]).PerformClick();
                 Assert.Equal(DialogResult.OK, about.DialogResult);
             }
