@@ -100,8 +100,13 @@ namespace Geoids
                 return;
             }
 
+            // Interpolation extrapolates from the edge of the grid, so a point outside it is refused
+            // here; a grid whose east bound is below its west bound crosses the ±180° meridian.
+            Header header = commonStream.Header;
+            bool inside = lat >= header.SouthLat && lat <= header.NorthLat && (header.WestLong <= header.EastLong
+                ? lon >= header.WestLong && lon <= header.EastLong : lon >= header.WestLong || lon <= header.EastLong);
             Interpolation interpolation = new Interpolation(commonStream);
-            if (interpolation.ComputeUserGeoidHeight(lat, lon))
+            if (inside && interpolation.ComputeUserGeoidHeight(lat, lon))
             {
                 // heightCalculat est en millimètres
                 textBoxHeight.Text = new FieldDistanceConverter().ConvertToString(interpolation.heightCalculat / 1000 / GeneralSettings.MetersPerUnits) + " " + GeneralSettings.UnitLabel;

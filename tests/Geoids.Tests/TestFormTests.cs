@@ -64,11 +64,13 @@ namespace Geoids.Tests
         }
 
         [Fact]
-        public void EmptyCellAndUnreadableLatitudeGiveTheirMessages()
+        public void EmptyCellPointOutsideAndUnreadableLatitudeGiveTheirMessages()
         {
             CommonStream stream = Plane();
             stream.Header.Nmode = (short)InterpolationType.Bilinear;
             Assert.Equal(Geoids.Properties.Resources.NoHeight, Compute(stream, 41.2, 1.2));
+            Assert.Equal(Geoids.Properties.Resources.NoHeight, Compute(stream, 45.4, 2));
+            Assert.Equal(Geoids.Properties.Resources.NoHeight, Compute(stream, 42, -1));
             Assert.Equal(Geoids.Properties.Resources.BadCoordinate, Compute(stream, 44.5, 3.25, ""));
             stream.Dispose();
         }
