@@ -137,12 +137,14 @@ namespace Geoids
 
         /// <summary>
         /// Ecrit la grille (Header) ou la sélection (HeaderSelection) au format geo. The heights
-        /// come from the list when fromList is set (a converted input), else from the data file.
+        /// come from the list when fromList is set (a converted input), else from the data file;
+        /// the file is written once all is read, so it may be the data file itself.
         /// </summary>
         public void SaveInGeo(string fileName, List<int> heights, bool selection, bool fromList, ToolStripProgressBar progressbar)
         {
             Header headerOut = selection ? this.HeaderSelection : this.Header;
-            using (BinaryWriter writer = new BinaryWriter(new FileStream(fileName, FileMode.Create, FileAccess.Write)))
+            MemoryStream buffer = new MemoryStream();
+            using (BinaryWriter writer = new BinaryWriter(buffer))
             {
                 writer.Write((byte)Header.Stb);
                 writer.Write((byte)Header.IdFile);
@@ -172,6 +174,7 @@ namespace Geoids
                 }
                 writer.Write((byte)Header.Etb);
             }
+            File.WriteAllBytes(fileName, buffer.ToArray());
         }
 
         /// <summary>

@@ -7,9 +7,10 @@ namespace Geoids.Tests
     public class SaveTests
     {
         [Fact]
-        public void WholeGridIsSavedWithTheEditedHeaderAndReadBack()
+        public void WholeGridIsSavedOverItsOwnFileWithTheEditedHeader()
         {
-            CommonStream stream = GridFiles.OpenGeo(GridFiles.WriteGeo(40, 50, -5, 5, 11, 21, (i, j) => 1000 * i + j));
+            string path = GridFiles.WriteGeo(40, 50, -5, 5, 11, 21, (i, j) => 1000 * i + j);
+            CommonStream stream = GridFiles.OpenGeo(path);
             GeoidHeader gridHeader = new GeoidHeader();
             gridHeader.IniInfo(ref stream);
             gridHeader.Description = "Edited";
@@ -17,8 +18,8 @@ namespace Geoids.Tests
             gridHeader.ReferenceEllipsoid = EllipsoidType.Local;
             stream.Header.MaximizeArea();
             stream.Header.NomGeoid = "saved";
-            string path = GridFiles.TempPath(".geo");
             stream.SaveInGeo(path, null, false, false, new ToolStripProgressBar());
+            stream.Dispose();
 
             CommonStream saved = GridFiles.OpenGeo(path);
             Assert.Equal("Edited", saved.Header.Description);
@@ -29,8 +30,7 @@ namespace Geoids.Tests
             Assert.Equal(stream.Header.EastLong, saved.Header.EastLong);
             Assert.Equal(21, saved.Header.NbPointLong);
             for (int index = 0; index < 11 * 21; index++)
-                Assert.Equal(stream.MapHeight(index), saved.MapHeight(index));
-            stream.Dispose();
+                Assert.Equal(1000 * (index / 21) + index % 21, saved.MapHeight(index));
             saved.Dispose();
         }
 
