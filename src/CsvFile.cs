@@ -261,8 +261,8 @@ namespace Geoids
                 restlong = points[i].Long - Header.WestLong;
                 lat = (int)Math.Abs(Math.Round(restlat / Header.LatStep, 0));
                 lon = (int)Math.Abs(Math.Round(restlong / Header.LongStep, 0));
-                if (lat <= Header.NbPointLat &&
-                    lon <= Header.NbPointLong &&
+                if (lat < Header.NbPointLat &&
+                    lon < Header.NbPointLong &&
                     Math.Abs((Math.Abs(lat * Header.LatStep) - Math.Abs(restlat))) < epsilon &&
                     Math.Abs((Math.Abs(lon * Header.LongStep) - Math.Abs(restlong))) < epsilon)
                     listAltitudeFile[lon + ( lat * Header.NbPointLong)] = (listAltitudeCsv[i]);

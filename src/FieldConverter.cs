@@ -77,12 +77,12 @@ namespace Geoids
 				buf = val.Split(delim);
 				if(buf.Length == 4)
 				{
-					double dLat = Convert.ToDouble(buf[0]);	
+					double dLat = Math.Abs(Convert.ToDouble(buf[0]));	
 					double dLat1 = Convert.ToDouble(buf[1]);
 					double dLat2 = Convert.ToDouble(buf[2]);
-					bool sign = false; 
-					// Any S in the suffix makes the value negative. With no suffix the sign typed
-					// on the degrees is kept.
+					bool sign = buf[0].Contains("-"); 
+					// Any S in the suffix, or a minus typed on the degrees, makes the value
+					// negative.
 					if(buf[3].Contains("S"))
 						sign = true;
 					// Minutes and seconds add to the magnitude. Example: 10° 30' 36" gives 10 +
@@ -96,9 +96,9 @@ namespace Geoids
 				}
 				if(buf.Length == 3)
 				{
-					double dLat = Convert.ToDouble(buf[0]);	
+					double dLat = Math.Abs(Convert.ToDouble(buf[0]));	
 					double dLat1 = Convert.ToDouble(buf[1]);
-					bool sign = false; 
+					bool sign = buf[0].Contains("-"); 
 					if(buf[2].Contains("S"))
 						sign = true;
 					dLat = dLat + dLat1/60;
@@ -190,11 +190,11 @@ namespace Geoids
 				buf = val.Split(delim);
 				if (buf.Length == 4)
 				{
-					double dLong = Convert.ToDouble(buf[0]);	
+					double dLong = Math.Abs(Convert.ToDouble(buf[0]));	
 					double dLong1 = Convert.ToDouble(buf[1]);
 					double dLong2 = Convert.ToDouble(buf[2]);
 					
-					bool sign = false; 
+					bool sign = buf[0].Contains("-"); 
 					if(buf[3].Contains("W"))
 						sign = true;
 					dLong = dLong + dLong1/60 + dLong2/3600;
@@ -207,9 +207,9 @@ namespace Geoids
 				}
 				if(buf.Length == 3)
 				{
-					double dLong = Convert.ToDouble(buf[0]);	
+					double dLong = Math.Abs(Convert.ToDouble(buf[0]));	
 					double dLong1 = Convert.ToDouble(buf[1]);
-					bool sign = false; 
+					bool sign = buf[0].Contains("-"); 
 					if(buf[2].Contains("W"))
 						sign = true;
 					dLong = dLong + dLong1/60;

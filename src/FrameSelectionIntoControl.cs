@@ -57,7 +57,7 @@ namespace Geoids
             Point bottomRight = new Point(dragPointTmp.X < selectionStartPoint.X ? selectionStartPoint.X : dragPointTmp.X,
                                           dragPointTmp.Y < selectionStartPoint.Y ? selectionStartPoint.Y : dragPointTmp.Y);
 
-            selection = new Rectangle(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X + 1, bottomRight.Y - topLeft.Y);
+            selection = new Rectangle(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X + 1, bottomRight.Y - topLeft.Y + 1);
             Draw();
         }
 
@@ -149,7 +149,7 @@ namespace Geoids
                 commonStream.HeaderSelection.PointEndLong = endXTmp + 1;
                 commonStream.HeaderSelection.PointStartLat = startYTmp;
                 commonStream.HeaderSelection.PointEndLat = endYTmp + 1;
-                commonStream.HeaderSelection.FileSize = ((FrameSelectionIntoControl.SizeHeader + listeHtSel.Count * 4) / 1024).ToString();
+                commonStream.HeaderSelection.FileSize = ((FrameSelectionIntoControl.SizeHeader + commonStream.HeaderSelection.NbPointLat * commonStream.HeaderSelection.NbPointLong * 4) / 1024).ToString();
             }
         }
 

@@ -85,7 +85,10 @@ namespace Geoids
             set
             {
                 // A value up to the limit is stored as given; a longer one shows an error box and
-                // is then truncated, so a 60-character entry keeps its first 49 characters.
+                // is then truncated, so a 60-character entry keeps its first 49 characters. While
+                // no stream is attached, writes are dropped, as for the other fields.
+                if (commonStream == null)
+                    return;
                 if (value.Length <= MaxCharDesc)
                     commonStream.Header.Description = value;
                 else

@@ -231,7 +231,7 @@ namespace Geoids
             if (lon < this.header.WestLong)
                 lon += 2.0 * Math.PI;
 
-            if (!IsInSquare(lat, lon))
+            if (!m_isSquareFull || !IsInSquare(lat, lon))
                 if(!LoadSquare(lat, lon))
                     return false;
             if (!m_isSquareFull) return false;
@@ -344,7 +344,7 @@ namespace Geoids
         }
 
         /// <summary>
-        /// Below 1 or above N, the value is extended linearly from the end segment. Otherwise
+        /// Below 1 or from N on, the value is extended linearly from the end segment. Otherwise
         /// segment i = floor(X), lying between Y[i-1] and Y[i], is used with dfrac = X - i; for
         /// example, X = 2.5 uses Y[1] and Y[2] with dfrac 0.5, and X = 1 gives exactly Y[0].
         /// </summary>
@@ -357,7 +357,7 @@ namespace Geoids
                 result = Y[0] + (X - 1.0) * (Y[1] - Y[0] - R[1] / 6.0);
             }
             else
-                if (X > N)
+                if (X >= N)
                 {
                     result =
                       Y[N - 1] + (X - N) * (Y[N - 1] - Y[N - 2] + R[N - 2] / 6.0);

@@ -101,7 +101,7 @@ namespace Geoids
 				(msg.WParam == (IntPtr)0x11 || msg.WParam == (IntPtr)0x12)) || //Control, Alt
 				(msg.Msg == WM_KEYDOWN && msg.WParam == (IntPtr)0x9))//Tab
 			{
-				if((msg.HWnd == 
+				if(((MainForm)form).SelectionIntoPicture != null && (msg.HWnd == 
 					form.Handle || form.Contains(System.Windows.Forms.Control.FromHandle(msg.HWnd))))
 				{
 					if(mouseDown)

@@ -192,8 +192,9 @@ namespace Geoids
 
                     GridSelection.SelectedObject = null;
                     SelectionCancel();
-                    // Closes the previous load's data stream. Its temporary file is deleted only
-                    // for non-GEO input, because for a .geo file TmpFile is the user's own file.
+                    // Closes the data stream of a previous load that failed; the grid on display
+                    // is released only once a new one replaces it. Its temporary file is deleted
+                    // only for non-GEO input, because for a .geo file TmpFile is the user's own file.
                     if (commonStreamTmp!=null && commonStreamTmp.TmpFile != null && commonStreamTmp.TmpFile != string.Empty && commonStreamTmp.DataStream != null)
                     {
                         commonStreamTmp.DataStream.Close();
@@ -282,8 +283,19 @@ namespace Geoids
 
                     this.Text = Application.ProductName + " - " + Path.GetFileName(this.openFileDialog1.FileName);
 
+                    // The grid shown until now is released, and commonStreamTmp lets go of the new
+                    // one, so that the next open cannot close it before its own grid is read.
+                    CommonStream previousStream = this.commonStream;
                     this.commonStream = commonStreamTmp;
-                    this.commonStreamTmp.Dispose();
+                    this.commonStreamTmp = null;
+                    if (previousStream != null)
+                    {
+                        previousStream.Dispose();
+                        if (previousStream.FileType != TypeOfFile.GEO)
+                        {
+                            File.Delete(previousStream.TmpFile);
+                        }
+                    }
                     InitialisationHeaderGrid();
                     ActiveFonction(true, true);
                     HeaderGrid.Enabled = true;
@@ -399,7 +411,7 @@ namespace Geoids
                 {
                     // Writing .geo requires the header to pass DataIsCorrect; .gsf output skips
                     // this check.
-                    if (!this.gridHeader.DataIsCorrect() && Path.GetExtension(saveFileDialog1.FileName) == ".geo")
+                    if (!this.gridHeader.DataIsCorrect() && Path.GetExtension(saveFileDialog1.FileName).ToLower() == ".geo")
                     {
                         throw new Exception(Resources.NoDataCorrect);
                     }
@@ -422,7 +434,7 @@ namespace Geoids
                     commonStream.Header.MaximizeArea();
                     commonStream.Header.NomGeoid = Path.GetFileNameWithoutExtension(this.saveFileDialog1.FileName);
 
-                    switch (Path.GetExtension(saveFileDialog1.FileName))
+                    switch (Path.GetExtension(saveFileDialog1.FileName).ToLower())
                     {
                         case ".geo":
                             {
@@ -470,7 +482,7 @@ namespace Geoids
                 try
                 {
                     // Same header check as the full save.
-                    if (!this.gridHeader.DataIsCorrect() && Path.GetExtension(saveFileDialog1.FileName) == ".geo")
+                    if (!this.gridHeader.DataIsCorrect() && Path.GetExtension(saveFileDialog1.FileName).ToLower() == ".geo")
                     {
                         throw new Exception(Resources.NoDataCorrect);
                     }
@@ -494,7 +506,7 @@ namespace Geoids
                     // with its selection flag set.
                     selectionIntoPicture.CreateListeHtSel(ref commonStream, this.pictureBoxHeightImage.Width, this.pictureBoxHeightImage.Height, ProgressBar);
                    
-                    switch (Path.GetExtension(saveFileDialog1.FileName))
+                    switch (Path.GetExtension(saveFileDialog1.FileName).ToLower())
                     {
                         case ".geo":
                             {                                
@@ -588,7 +600,8 @@ namespace Geoids
         { 
              // The bitmap is built by sampling the grid, with htID walking the row-major list of
              // NbPointLong by NbPointLat heights. Any exception is rethrown as the wrong-format
-             // message that the open handler shows.
+             // message that the open handler shows, and the previous grid's bitmap is put back.
+             Bitmap previousBitmap = bitmapHeigth;
              try
             {
                 int i = 0, j = 0;
@@ -687,6 +700,7 @@ namespace Geoids
             }
             catch
             {
+                bitmapHeigth = previousBitmap;
                 throw new Exception(Resources.WrongFormat);
             }
             finally
@@ -709,7 +723,7 @@ namespace Geoids
             // The selection header starts empty except for the date and the description, mode,
             // name and reserved field copied from the full grid's header.
             commonStream.HeaderSelection = new Header();
-            commonStream.HeaderSelection.Date = DateTime.Now.ToString("dd/MM/yy hh:mm:ss");
+            commonStream.HeaderSelection.Date = DateTime.Now.ToString("dd/MM/yy HH:mm:ss");
             commonStream.HeaderSelection.Description = commonStream.Header.Description;
             commonStream.HeaderSelection.Nmode = commonStream.Header.Nmode;
             commonStream.HeaderSelection.NomGeoid = commonStream.Header.NomGeoid;
@@ -720,6 +734,7 @@ namespace Geoids
         {
             AboutBox ab = new AboutBox();
             ab.ShowDialog();
+            ab.Dispose();
             if (selectionIntoPicture != null)
             {
                 selectionIntoPicture.Deactivated = true;
@@ -759,6 +774,7 @@ namespace Geoids
                         }
                     }
                     testForm.ShowDialog();
+                    testForm.Dispose();
                 }
                 catch (Exception ex)
                 {
@@ -784,7 +800,7 @@ namespace Geoids
         /// Scales the current picture to the picture box size and draws the coastlines on it.
         /// TablePoly[k] to TablePoly[k+1] bounds polyline k in Pts. A converted point equal to
         /// Point.Empty ends the current run. Each run of two or more points is drawn with
-        /// DrawPolygon, which closes it back to its first point.
+        /// DrawLines; a whole ring is closed by its own last point, which repeats its first.
         /// </summary>
         private void DisplayCoast()
         {
@@ -818,7 +834,7 @@ namespace Geoids
                             polyPt = new Point[listPt.Count];
                             listPt.CopyTo(polyPt);
                             listPt.Clear();
-                            g.DrawPolygon(linePen, polyPt);
+                            g.DrawLines(linePen, polyPt);
                         }
                     }
                 }
@@ -829,9 +845,11 @@ namespace Geoids
                     polyPt = new Point[listPt.Count];
                     listPt.CopyTo(polyPt);
                     listPt.Clear();
-                    g.DrawPolygon(linePen, polyPt);
+                    g.DrawLines(linePen, polyPt);
                 }
             }
+            linePen.Dispose();
+            g.Dispose();
             pictureBoxHeightImage.Image = map;
         }
 

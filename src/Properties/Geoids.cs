@@ -1075,23 +1075,23 @@ namespace Geoids {
             // Troncature et valeur absolue sur les minutes
             int degree = ((int)(System.Math.Truncate(doAngle)));
             // Degrees are truncated toward zero and minutes are taken as an absolute value, so
-            // only the degree part carries the sign. Example: 45.5 with 2 decimals gives 45 and
-            // 30, printed as 45° 30.00'.
+            // the degree part carries the sign, or the minutes when there is no whole degree.
+            // Example: 45.5 with 2 decimals gives 45 and 30, printed as 45° 30.00'.
             double min = System.Math.Abs((60 * (doAngle - degree)));
             
             // Arrondi des minutes
             min = System.Math.Round(min, intDeci);
             
             // Rounding can push the minutes to 60. With 10.99999 and 2 decimals, 59.9994 rounds to
-            // 60.00, which becomes 0 minutes and one more degree.
+            // 60.00, which becomes 0 minutes and one more degree away from zero.
             if ((min >= 60)) {
                 min = (min - 60);
-                degree++;
+                degree += (doAngle < 0) ? -1 : 1;
             }
             // With no whole degrees, only minutes are printed, without the degree sign or leading
-            // zero: 0.25 with 1 decimal gives 15.0'.
+            // zero: 0.25 with 1 decimal gives 15.0', and -0.25 gives -15.0'.
             if ((degree == 0)) {
-                retour = (min.ToString(Header.FormatDeci("##0", intDeci)) + "\'");
+                retour = ((doAngle < 0) ? "-" : "") + (min.ToString(Header.FormatDeci("##0", intDeci)) + "\'");
             }
             else {
                 retour = (degree.ToString() + ("° " 

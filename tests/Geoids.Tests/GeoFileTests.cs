@@ -26,7 +26,7 @@ namespace Geoids.Tests
             Assert.Equal(2005, stream.MapHeight(2 * 21 + 5));
             Assert.Equal(CommonStream.CGNSSGeoidBadHeight, stream.MapHeight(3 * 21 + 4));
 
-            // MainForm disposes the stream once it is shown and still reads heights through it
+            // A disposed stream opens its data file again to read a height
             stream.Dispose();
             Assert.Equal(10020, stream.MapHeight(11 * 21 - 1));
 
@@ -35,6 +35,8 @@ namespace Geoids.Tests
             Assert.Equal("50° 00' 00.00000\" N", gridHeader.NorthLatitude);
             Assert.Equal("005° 00' 00.00000\"W", gridHeader.WestLongitude);
             Assert.Equal("1° 00.00'", gridHeader.LatitudeStep);
+            Assert.Equal("-30.00'", gridHeader.LongitudeStep);
+            Assert.Equal("-11° 00.00'", Header.FormatDMDeci(-10.99999, 2));
             Assert.Equal(InterpolationType.Bilinear, gridHeader.InterpolationMethod);
             stream.Dispose();
         }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -95,6 +98,85 @@ namespace Geoids.Tests
                 Assert.Equal(80, ((Bitmap)Field(form, "bitmapHeigth")).Width);
                 form.Close();
                 stream.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Runs File > Open, answering its file dialog with path; returns the caption of the
+        /// message box it showed, or null.
+        /// </summary>
+        static string OpenThroughMenu(MainForm form, string path)
+        {
+            string caption = null;
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form dialog in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    {
+                        if (dialog is MainForm)
+                            continue;
+                        foreach (ComboBox box in Descendants(dialog).OfType<ComboBox>())
+                            if (box.DropDownStyle == ComboBoxStyle.DropDown)
+                                box.Text = path;
+                        Button open = Descendants(dialog).OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+                        if (open != null)
+                            open.PerformClick();
+                        else
+                        {
+                            caption = dialog.Text;
+                            dialog.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                Call(form, "OpenToolStripMenuItem_Click", form, EventArgs.Empty);
+            }
+            return caption;
+        }
+
+        static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Descendants(child))
+                    yield return descendant;
+            }
+        }
+
+        [Fact]
+        public void FailedOpenKeepsTheShownGridWithItsHeights()
+        {
+            string csv = GridFiles.WriteText(".csv", "0,11,1.1", "1,11,2.2", "2,11,3.3", "0,10,4.4", "1,10,5.5", "2,10,6.6");
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Assert.Null(OpenThroughMenu(form, csv));
+                CommonStream shown = (CommonStream)Field(form, "commonStream");
+                Assert.Equal(Geoids.Properties.Resources.WindowError, OpenThroughMenu(form, GridFiles.WriteText(".gsf", "x")));
+                Assert.Same(shown, Field(form, "commonStream"));
+                Assert.Equal(1100, shown.MapHeight(0));
+
+                // A grid that opens releases the one it replaces, temporary file included
+                Assert.Null(OpenThroughMenu(form, csv));
+                Assert.NotSame(shown, Field(form, "commonStream"));
+                Assert.False(File.Exists(shown.TmpFile));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void KeysBeforeTheSelectionFrameExistsPassThroughTheFilter()
+        {
+            using (MainForm form = new MainForm())
+            {
+                KBMessageFilter filter = (KBMessageFilter)Field(form, "keybMsgFilter");
+                Message tab = Message.Create(form.Handle, 0x0100, (IntPtr)0x9, IntPtr.Zero);
+                Assert.False(filter.PreFilterMessage(ref tab));
+                form.Show();
+                form.Close();
             }
         }
 

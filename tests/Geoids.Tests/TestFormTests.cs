@@ -42,7 +42,19 @@ namespace Geoids.Tests
             string text = Compute(stream, 44.5, 3.25);
             Assert.EndsWith(" m", text);
             Assert.Equal(98.75, double.Parse(text.Split(' ')[0]), 2);
+            // On the grid's northern edge
+            Assert.Equal(99.75, double.Parse(Compute(stream, 45, 3.25).Split(' ')[0]), 2);
             stream.Dispose();
+        }
+
+        [Fact]
+        public void TypedMinusOnTheDegreesMakesTheWholeAngleNegative()
+        {
+            Assert.Equal(-10.51, (double)new FieldLatConverter().ConvertFrom("-10° 30' 36\""), 9);
+            Assert.Equal(-10.5, (double)new FieldLatConverter().ConvertFrom("-10° 30'"), 9);
+            Assert.Equal(-10.51, (double)new FieldLongConverter().ConvertFrom("-10° 30' 36\""), 9);
+            Assert.Equal(-10.5, (double)new FieldLongConverter().ConvertFrom("-10° 30'"), 9);
+            Assert.Equal(-10.51, (double)new FieldLatConverter().ConvertFrom("10° 30' 36\" S"), 9);
         }
 
         [Fact]
