@@ -27,7 +27,7 @@ namespace Geoids
         private const int CGNSSGeoidNumberOfLat = 10;
         private const int CGNSSGeoidNumberOfLon = 10;
         private Header        header;
-        private CommonStream  CommonStream;
+        private CommonStream  commonStream;
         /// <summary>
         /// Holds the last computed height; it is only updated when ComputeUserGeoidHeight returns
         /// true.
@@ -46,7 +46,7 @@ namespace Geoids
         public Interpolation(Header pheader, CommonStream pCommonStream)
         {
             this.header = pheader;
-            CommonStream = pCommonStream;
+            this.commonStream = pCommonStream;
         }
         
         public Interpolation(CommonStream pCommonStream) : this(pCommonStream.Header, pCommonStream)
@@ -193,7 +193,7 @@ namespace Geoids
                             // The stream stores heights row-major, northernmost row first, with
                             // NbPointLong values per row.
                             int index = (((lat_lower_left + i) * this.header.NbPointLong)) + (lon_lower_left + j);
-                            m_grid[j,i] = CommonStream.MapHeight(index);
+                            m_grid[j,i] = this.commonStream.MapHeight(index);
                         }
                     }
                 }
