@@ -4,7 +4,7 @@
  * point into m_grid (LoadGrid). It then picks an n by n block of that window into m_square
  * (LoadSquare), where n is 2, 3 or 4 according to Nmode, and runs the bilinear, biquadratic or
  * spline routine on that block. The value 9999000 marks an empty cell, and any such cell in the
- * block makes the call fail. The result is left in heightCalculat.
+ * block makes the call fail. The result is left in heightCalculated.
  */
 using System;
 
@@ -32,7 +32,7 @@ namespace Geoids
         /// Holds the last computed height; it is only updated when ComputeUserGeoidHeight returns
         /// true.
         /// </summary>
-        public double heightCalculat;
+        public double heightCalculated;
         bool m_isSquareFull;
         double m_minLat, m_maxLat, m_minLon, m_maxLon;
         /// <summary>
@@ -239,21 +239,21 @@ namespace Geoids
             switch (this.header.Nmode)
             {
                 case GIM_BILINEAR:
-                    heightCalculat = InterpolateHeight(lat, lon);
+                    heightCalculated = InterpolateHeight(lat, lon);
                     break;
                 case GIM_BISPLINE:
                     double dUndulation = 0.0;
                     // The spline works in units of height / 1000. Its result is scaled back and
                     // truncated; a failed spline gives 0, while the method still returns true.
                     if (this.iGetGeoidUndulation(lat, lon, out dUndulation))
-                        heightCalculat = (int)(dUndulation * 1000.0);
+                        heightCalculated = (int)(dUndulation * 1000.0);
                     else
-                        heightCalculat = 0;
+                        heightCalculated = 0;
 
                     break;
 
                 default:    // USE_GIM_BIQUADRATIC:
-                    heightCalculat = interpol(lat, lon);
+                    heightCalculated = interpol(lat, lon);
                     break;
             }
             return true;

@@ -108,8 +108,8 @@ namespace Geoids
             Interpolation interpolation = new Interpolation(commonStream);
             if (inside && interpolation.ComputeUserGeoidHeight(lat, lon))
             {
-                // heightCalculat est en millimètres
-                textBoxHeight.Text = new FieldDistanceConverter().ConvertToString(interpolation.heightCalculat / 1000 / GeneralSettings.MetersPerUnits) + " " + GeneralSettings.UnitLabel;
+                // heightCalculated est en millimètres
+                textBoxHeight.Text = new FieldDistanceConverter().ConvertToString(interpolation.heightCalculated / 1000 / GeneralSettings.MetersPerUnits) + " " + GeneralSettings.UnitLabel;
             }
             else
             {
