@@ -62,8 +62,8 @@ namespace Geoids
                 this.Header.SouthLat = 90;
                 this.Header.WestLong = -180;
                 this.Header.EastLong = 180;
-                this.Header.MaxHeigth = int.MinValue;
-                this.Header.MinHeigth = int.MaxValue;
+                this.Header.MaxHeight = int.MinValue;
+                this.Header.MinHeight = int.MaxValue;
                 int value = 0;
                 while (SourceCsv.Peek() >= 0)
                 {
@@ -100,10 +100,10 @@ namespace Geoids
                                     Header.WestLong = longitudePoint;
                                 else if (longitudePoint < Header.EastLong - epsilon)
                                     Header.EastLong = longitudePoint;
-                                if (altitudePoint > Header.MaxHeigth)
-                                    Header.MaxHeigth = altitudePoint;
-                                if (altitudePoint < Header.MinHeigth)
-                                    Header.MinHeigth = altitudePoint;
+                                if (altitudePoint > Header.MaxHeight)
+                                    Header.MaxHeight = altitudePoint;
+                                if (altitudePoint < Header.MinHeight)
+                                    Header.MinHeight = altitudePoint;
                                 this.ValueProgress += this.ScaleIncrementProgressbar;
                             }
                         }
@@ -228,13 +228,13 @@ namespace Geoids
         /// Outputs the rows in reverse order, keeping the order within each row: 3 rows of 2 come
         /// out as indices 4, 5, 2, 3, 0, 1. The input list is cleared.
         /// </summary>
-        private List<int> ReorganisationListeHt(List<int> listheigth)
+        private List<int> ReorganisationListeHt(List<int> listHeight)
         {
             List<int> listAltitudeFile = new List<int>();
             for (int i = Header.NbPointLat - 1; i >= 0; i--)
                 for (int j = 0; j < Header.NbPointLong; j++)
-                    listAltitudeFile.Add(listheigth[(i * Header.NbPointLong) + j]);
-            listheigth.Clear();
+                    listAltitudeFile.Add(listHeight[(i * Header.NbPointLong) + j]);
+            listHeight.Clear();
             return listAltitudeFile;
 
         }

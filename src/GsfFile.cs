@@ -56,8 +56,8 @@ namespace Geoids
                 this.ScaleIncrementProgressbar = progressbar.Maximum / (nbPointLat * nbPointLong * 4);
                 this.ValueProgress = 0;
 
-                this.Header.MaxHeigth = int.MinValue;
-                this.Header.MinHeigth = int.MaxValue;
+                this.Header.MaxHeight = int.MinValue;
+                this.Header.MinHeight = int.MaxValue;
                 List<int> heights = new List<int>();
                 for (int lat = nbPointLat - 1; lat >= 0; lat--)
                 {
@@ -67,8 +67,8 @@ namespace Geoids
                         heights.Add(height);
                         if (height != CGNSSGeoidBadHeight)
                         {
-                            this.Header.MaxHeigth = Math.Max(this.Header.MaxHeigth, height);
-                            this.Header.MinHeigth = Math.Min(this.Header.MinHeigth, height);
+                            this.Header.MaxHeight = Math.Max(this.Header.MaxHeight, height);
+                            this.Header.MinHeight = Math.Min(this.Header.MinHeight, height);
                         }
                         this.ValueProgress += this.ScaleIncrementProgressbar;
                     }

@@ -50,14 +50,14 @@ namespace Geoids
         /// Height bitmap at compressed size without coastlines, kept so resize handlers can draw
         /// coastlines onto a fresh scaled copy.
         /// </summary>
-        Bitmap bitmapHeigth;
+        Bitmap bitmapHeight;
         GeoidHeader gridHeader;
 
         Polyline polyline;
 
         bool displaySelection;
         /// <summary>
-        /// Set while CreateImg runs, because bitmapHeigth is assigned before its pixels are filled;
+        /// Set while CreateImg runs, because bitmapHeight is assigned before its pixels are filled;
         /// the size-change handler skips redrawing until it is cleared.
         /// </summary>
         bool isImgCreating = false;
@@ -571,7 +571,7 @@ namespace Geoids
 
         private void GetColorScale(CommonStream pcommonStream)
         {
-            float max = pcommonStream.Header.MaxHeigth, min = pcommonStream.Header.MinHeigth;
+            float max = pcommonStream.Header.MaxHeight, min = pcommonStream.Header.MinHeight;
             // The new ColorScale spans the header's minimum to maximum height; DisplayScale then
             // rewrites the labels.
             colorScale = new ColorScale(min,max);
@@ -586,14 +586,14 @@ namespace Geoids
             // and level5 shows the minimum, each divided by 1000 and by MetersPerUnits. For
             // example, with max 85000, pitch 30000 and 1 metre per unit, the values are 85, 55,
             // 25, -5 and -35, then the minimum, before formatting.
-            int pas = colorScale.ScalePitch(pcommonStream.Header.MinHeigth, pcommonStream.Header.MaxHeigth);
+            int pas = colorScale.ScalePitch(pcommonStream.Header.MinHeight, pcommonStream.Header.MaxHeight);
 
-            this.level0.Text = ((double)pcommonStream.Header.MaxHeigth / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level1.Text = (((double)pcommonStream.Header.MaxHeigth - (double)pas) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level2.Text = (((double)pcommonStream.Header.MaxHeigth - (double)(pas * 2)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level3.Text = (((double)pcommonStream.Header.MaxHeigth - (double)(pas * 3)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level4.Text = (((double)pcommonStream.Header.MaxHeigth - (double)(pas * 4)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level5.Text = (pcommonStream.Header.MinHeigth / 1000d / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level0.Text = ((double)pcommonStream.Header.MaxHeight / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level1.Text = (((double)pcommonStream.Header.MaxHeight - (double)pas) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level2.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 2)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level3.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 3)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level4.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 4)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level5.Text = (pcommonStream.Header.MinHeight / 1000d / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
         }
 
        private void CreateImg(CommonStream pcommonStream)
@@ -601,7 +601,7 @@ namespace Geoids
              // The bitmap is built by sampling the grid, with htID walking the row-major list of
              // NbPointLong by NbPointLat heights. Any exception is rethrown as the wrong-format
              // message that the open handler shows, and the previous grid's bitmap is put back.
-             Bitmap previousBitmap = bitmapHeigth;
+             Bitmap previousBitmap = bitmapHeight;
              try
             {
                 int i = 0, j = 0;
@@ -634,7 +634,7 @@ namespace Geoids
                 int pointLongComp = (int)(pcommonStream.Header.NbPointLong / compressPictureRate);  //Nombre de points compressés en longitude.
                 int pointLatComp = (int)(pcommonStream.Header.NbPointLat / compressPictureRate);  //Nombre de points compressés en latitude.
 
-                bitmapHeigth = new Bitmap(pointLongComp, pointLatComp); //réduction de la taille de l'image à afficher.
+                bitmapHeight = new Bitmap(pointLongComp, pointLatComp); //réduction de la taille de l'image à afficher.
 
                 int htID = 0;
 
@@ -655,7 +655,7 @@ namespace Geoids
 
                         }
 
-                        bitmapHeigth.SetPixel(i, j, oldColor);
+                        bitmapHeight.SetPixel(i, j, oldColor);
                         // Each pixel stands for rate by rate grid points, so progress advances by
                         // rate squared times twice the per-point increment.
                         pcommonStream.ValueProgress += ((2 * pcommonStream.ScaleIncrementProgressbar) * compressPictureRate * compressPictureRate);
@@ -684,7 +684,7 @@ namespace Geoids
                     htID = htID + ((compressPictureRate - 1) * pcommonStream.Header.NbPointLong + modul); //Saut de boucle dans le tableau des hauteurs réduit.
                 }
 
-                this.pictureBoxHeightImage.Image = bitmapHeigth;
+                this.pictureBoxHeightImage.Image = bitmapHeight;
 
 
                 // The translator works from the header and the picture box; ComputeScales runs
@@ -695,12 +695,12 @@ namespace Geoids
                 pictureGeodataTransl.ComputeScales();
                 this.Invalidate();
 
-                // Coastlines go onto a scaled copy, so bitmapHeigth keeps the plain heights.
+                // Coastlines go onto a scaled copy, so bitmapHeight keeps the plain heights.
                 DisplayCoast();
             }
             catch
             {
-                bitmapHeigth = previousBitmap;
+                bitmapHeight = previousBitmap;
                 throw new Exception(Resources.WrongFormat);
             }
             finally
@@ -968,9 +968,9 @@ namespace Geoids
         {
             // Puts back the coastline-free bitmap, recomputes the translator's scales and redraws
             // coastlines; this is skipped while CreateImg is running.
-            if (this.bitmapHeigth != null && !this.isImgCreating)
+            if (this.bitmapHeight != null && !this.isImgCreating)
             {
-                this.pictureBoxHeightImage.Image = bitmapHeigth;
+                this.pictureBoxHeightImage.Image = bitmapHeight;
 
                 pictureGeodataTransl.ComputeScales();
                 this.Invalidate();
@@ -987,9 +987,9 @@ namespace Geoids
                     // width 800 to 1000 gives 1.25, so a 200-pixel frame becomes 250. Its top-left
                     // is then placed at the pixel of the stored west/north corner.
                     double widthRate = (double)this.pictureBoxHeightImage.Width / (double)this.odlPictSize.Width;
-                    double heigthRate = (double)this.pictureBoxHeightImage.Height / (double)this.odlPictSize.Height;
+                    double heightRate = (double)this.pictureBoxHeightImage.Height / (double)this.odlPictSize.Height;
 
-                    selectionIntoPicture.ResizeSelection(new System.Drawing.Size((int)Math.Round(selectionIntoPicture.Selection.Size.Width * widthRate), (int)Math.Round(selectionIntoPicture.Selection.Size.Height * heigthRate)), false);
+                    selectionIntoPicture.ResizeSelection(new System.Drawing.Size((int)Math.Round(selectionIntoPicture.Selection.Size.Width * widthRate), (int)Math.Round(selectionIntoPicture.Selection.Size.Height * heightRate)), false);
 
                     selectionIntoPicture.MoveSelection(pictureGeodataTransl.GeodataCoordinateToPictureCoordinate(new GeoPoint(selectionGrid.WestLongitude, selectionGrid.NorthLatitude)), true);
                     
@@ -1094,9 +1094,9 @@ namespace Geoids
         private void pictureBoxHeightImage_Resize(object sender, EventArgs e)
         {
 
-            if (this.bitmapHeigth != null && !this.isImgCreating)
+            if (this.bitmapHeight != null && !this.isImgCreating)
             {
-                this.pictureBoxHeightImage.Image = bitmapHeigth;
+                this.pictureBoxHeightImage.Image = bitmapHeight;
 
                 pictureGeodataTransl.Picture = pictureBoxHeightImage;
 

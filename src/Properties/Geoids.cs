@@ -181,8 +181,8 @@ namespace Geoids {
         public override System.Collections.Generic.List<int> OpenFile(System.Windows.Forms.ToolStripProgressBar progressbar) {
             // Opens FileName, decodes the header, scans all heights and checks the closing
             // character, in that order, because the reader only moves forward and each step starts
-            // where the last one stopped. The results land in Header, including MinHeigth and
-            // MaxHeigth, and the method itself returns null. The reader and stream are closed in
+            // where the last one stopped. The results land in Header, including MinHeight and
+            // MaxHeight, and the method itself returns null. The reader and stream are closed in
             // finally on every path.
             System.IO.FileStream fileStreamData = null;
             System.IO.BinaryReader buffReader = null;
@@ -243,8 +243,8 @@ namespace Geoids {
         /// </summary>
         private void ReadListHeight(System.Windows.Forms.ToolStripProgressBar progressbar, System.IO.BinaryReader fileReader) {
             int nbrValue;
-            this.Header.MaxHeigth = int.MinValue;
-            this.Header.MinHeigth = int.MaxValue;
+            this.Header.MaxHeight = int.MinValue;
+            this.Header.MinHeight = int.MaxValue;
             
             // Ajustement de la barre de progression
             progressbar.Maximum = int.MaxValue;
@@ -271,11 +271,11 @@ namespace Geoids {
                 // Cells holding the CGNSSGeoidBadHeight marker are left out of the range but still
                 // advance the progress.
                 if ((nbrValue != CGNSSGeoidBadHeight)) {
-                    if ((nbrValue > this.Header.MaxHeigth)) {
-                        this.Header.MaxHeigth = nbrValue;
+                    if ((nbrValue > this.Header.MaxHeight)) {
+                        this.Header.MaxHeight = nbrValue;
                     }
-                    if ((nbrValue < this.Header.MinHeigth)) {
-                        this.Header.MinHeigth = nbrValue;
+                    if ((nbrValue < this.Header.MinHeight)) {
+                        this.Header.MinHeight = nbrValue;
                     }
                 }
                 this.ValueProgress = (this.ValueProgress + this.ScaleIncrementProgressbar);
@@ -767,12 +767,12 @@ namespace Geoids {
         /// <summary>
         /// Point le plus haut d'altitude du fichier en mètres
         /// </summary>
-        private int maxHeigth;
+        private int maxHeight;
         
         /// <summary>
         /// Point le plus bas d'altitude du fichier en mètres
         /// </summary>
-        private int minHeigth;
+        private int minHeight;
         
         /// <summary>
         /// Date de création des données
@@ -852,21 +852,21 @@ namespace Geoids {
             }
         }
         
-        public int MaxHeigth {
+        public int MaxHeight {
             get {
-                return this.maxHeigth;
+                return this.maxHeight;
             }
             set {
-                this.maxHeigth = value;
+                this.maxHeight = value;
             }
         }
         
-        public int MinHeigth {
+        public int MinHeight {
             get {
-                return this.minHeigth;
+                return this.minHeight;
             }
             set {
-                this.minHeigth = value;
+                this.minHeight = value;
             }
         }
         

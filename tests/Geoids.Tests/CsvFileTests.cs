@@ -16,8 +16,8 @@ namespace Geoids.Tests
             Assert.Equal(-1, GridFiles.Deg(stream.Header.LongStep), 5);
             Assert.Equal(11, GridFiles.Deg(stream.Header.NorthLat), 9);
             Assert.Equal(0, GridFiles.Deg(stream.Header.WestLong), 9);
-            Assert.Equal(1100, stream.Header.MinHeigth);
-            Assert.Equal(6600, stream.Header.MaxHeigth);
+            Assert.Equal(1100, stream.Header.MinHeight);
+            Assert.Equal(6600, stream.Header.MaxHeight);
             for (int index = 0; index < 6; index++)
                 Assert.Equal(1100 * (index + 1), stream.MapHeight(index));
             stream.Dispose();

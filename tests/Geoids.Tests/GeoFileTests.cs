@@ -21,8 +21,8 @@ namespace Geoids.Tests
             Assert.Equal(21, header.NbPointLong);
             Assert.Equal(1, GridFiles.Deg(header.LatStep), 5);
             Assert.Equal(-0.5, GridFiles.Deg(header.LongStep), 5);
-            Assert.Equal(0, header.MinHeigth);
-            Assert.Equal(10020, header.MaxHeigth);
+            Assert.Equal(0, header.MinHeight);
+            Assert.Equal(10020, header.MaxHeight);
             Assert.Equal(2005, stream.MapHeight(2 * 21 + 5));
             Assert.Equal(CommonStream.CGNSSGeoidBadHeight, stream.MapHeight(3 * 21 + 4));
 

@@ -30,8 +30,8 @@ namespace Geoids.Tests
             Assert.Equal(4, stream.Header.NbPointLong);
             Assert.Equal(1, GridFiles.Deg(stream.Header.LatStep), 5);
             Assert.Equal(-4.0 / 3, GridFiles.Deg(stream.Header.LongStep), 5);
-            Assert.Equal(500, stream.Header.MinHeigth);
-            Assert.Equal(23500, stream.Header.MaxHeigth);
+            Assert.Equal(500, stream.Header.MinHeight);
+            Assert.Equal(23500, stream.Header.MaxHeight);
             // North row first, west to east
             Assert.Equal(20500, stream.MapHeight(0));
             Assert.Equal(23500, stream.MapHeight(3));

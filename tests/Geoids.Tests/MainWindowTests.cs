@@ -55,7 +55,7 @@ namespace Geoids.Tests
                 Assert.Equal("40.000 m", ((Label)Field(form, "level0")).Text);
                 Assert.Equal("0.000 m", ((Label)Field(form, "level5")).Text);
 
-                Bitmap heights = (Bitmap)Field(form, "bitmapHeigth");
+                Bitmap heights = (Bitmap)Field(form, "bitmapHeight");
                 Assert.Equal(Color.FromArgb(255, 255, 255).ToArgb(), heights.GetPixel(22, 22).ToArgb());
                 Assert.Equal(ColorMap.GetColor(15).ToArgb(), heights.GetPixel(1, 40).ToArgb());
                 Assert.Equal(ColorMap.GetColor(1269).ToArgb(), heights.GetPixel(80, 0).ToArgb());
@@ -95,7 +95,7 @@ namespace Geoids.Tests
                 CommonStream stream = GridFiles.Open(new CsvFile(), GridFiles.WriteText(".csv", lines), (ToolStripProgressBar)Field(form, "ProgressBar"));
                 Call(form, "GetColorScale", stream);
                 Call(form, "CreateImg", stream);
-                Assert.Equal(80, ((Bitmap)Field(form, "bitmapHeigth")).Width);
+                Assert.Equal(80, ((Bitmap)Field(form, "bitmapHeight")).Width);
                 form.Close();
                 stream.Dispose();
             }
