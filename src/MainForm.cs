@@ -69,7 +69,7 @@ namespace Geoids
         /// Picture box size at the last open or resize; the ratio of the new size to this one
         /// scales the selection frame.
         /// </summary>
-        Size odlPictSize;
+        Size oldPictSize;
 
         /// <summary>
         /// The filter receives this form, and its MouseDown flag is kept in step by the mouse
@@ -322,7 +322,7 @@ namespace Geoids
                     this.Cursor = Cursors.Arrow;
                     // Records the picture size as the baseline for scaling the selection frame in
                     // pictureBoxHeightImage_SizeChanged.
-                    this.odlPictSize = this.pictureBoxHeightImage.Size;
+                    this.oldPictSize = this.pictureBoxHeightImage.Size;
                 }
             }
             else
@@ -986,8 +986,8 @@ namespace Geoids
                     // The frame is scaled by the new picture size over the old one. For example,
                     // width 800 to 1000 gives 1.25, so a 200-pixel frame becomes 250. Its top-left
                     // is then placed at the pixel of the stored west/north corner.
-                    double widthRate = (double)this.pictureBoxHeightImage.Width / (double)this.odlPictSize.Width;
-                    double heightRate = (double)this.pictureBoxHeightImage.Height / (double)this.odlPictSize.Height;
+                    double widthRate = (double)this.pictureBoxHeightImage.Width / (double)this.oldPictSize.Width;
+                    double heightRate = (double)this.pictureBoxHeightImage.Height / (double)this.oldPictSize.Height;
 
                     selectionIntoPicture.ResizeSelection(new System.Drawing.Size((int)Math.Round(selectionIntoPicture.Selection.Size.Width * widthRate), (int)Math.Round(selectionIntoPicture.Selection.Size.Height * heightRate)), false);
 
@@ -995,7 +995,7 @@ namespace Geoids
                     
                 }
 
-                this.odlPictSize = this.pictureBoxHeightImage.Size;
+                this.oldPictSize = this.pictureBoxHeightImage.Size;
             }
             
             this.Refresh();
