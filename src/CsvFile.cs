@@ -148,38 +148,38 @@ namespace Geoids
         /// </summary>
         public void BuildHeader()
         {
-            // datalongstep gathers the latitude differences between consecutive points, and
-            // dataLatstep the longitude differences. Each non-zero difference records how often
+            // dataLatStep gathers the latitude differences between consecutive points, and
+            // dataLongStep the longitude differences. Each non-zero difference records how often
             // that exact value has appeared so far; the value with the highest count becomes the
             // step, and the earliest one wins a tie. The step is positive when the values
             // decrease.
-            List<double> datalongstep = new List<double>(), dataLatstep = new List<double>();
+            List<double> dataLatStep = new List<double>(), dataLongStep = new List<double>();
             List<int> countStepLat = new List<int>(), countStepLong = new List<int>();
             int cpLatSup = 0, cpLatInf = 0, cpLongSup = 0, cpLongInf = 0;
             int indexStepLat = 0, indexStepLong = 0;
             int maxPointStepLat = 0, maxPointStepLong = 0;
             for (int i = 1; i < points.Count; i++)
             {
-                datalongstep.Add(points[i - 1].Lat - points[i].Lat);
-                if (Math.Abs(datalongstep[i - 1]) > epsilon)
+                dataLatStep.Add(points[i - 1].Lat - points[i].Lat);
+                if (Math.Abs(dataLatStep[i - 1]) > epsilon)
                 {
-                    if (datalongstep[i - 1] > 0) cpLatSup++;
+                    if (dataLatStep[i - 1] > 0) cpLatSup++;
                     else cpLatInf++;
-                    double val = datalongstep[i - 1];
-                    countStepLat.Add(datalongstep.FindAll(d => d == val).Count);
+                    double val = dataLatStep[i - 1];
+                    countStepLat.Add(dataLatStep.FindAll(d => d == val).Count);
                 }
                 else
                     countStepLat.Add(0);
 
-                dataLatstep.Add(points[i - 1].Long - points[i].Long);
-                if (Math.Abs(dataLatstep[i - 1]) > epsilon)
+                dataLongStep.Add(points[i - 1].Long - points[i].Long);
+                if (Math.Abs(dataLongStep[i - 1]) > epsilon)
                 {
-                    if (dataLatstep[i - 1] > 0)
+                    if (dataLongStep[i - 1] > 0)
                         cpLongSup++;
                     else
                         cpLongInf++;
-                    double val = dataLatstep[i - 1];
-                    countStepLong.Add(dataLatstep.FindAll(d => d == val).Count);
+                    double val = dataLongStep[i - 1];
+                    countStepLong.Add(dataLongStep.FindAll(d => d == val).Count);
                 }
                 else
                 {
@@ -200,8 +200,8 @@ namespace Geoids
                     maxPointStepLong = countStepLong[i];
                 }
             }
-            Header.LatStep = datalongstep[indexStepLat];
-            Header.LongStep = dataLatstep[indexStepLong];
+            Header.LatStep = dataLatStep[indexStepLat];
+            Header.LongStep = dataLongStep[indexStepLong];
 
             // NbPointLat is the latitude span over LatStep plus one, so 40 to 50 degrees at 0.5
             // gives 21; NbPointLong is the longitude span over LongStep plus one, so that a point
