@@ -11,7 +11,7 @@ namespace Geoids
 	{    
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture,object value,Type destinationType) 
 		{
-			int i,i1;
+			int degrees,minutes;
 			if (destinationType == typeof(string) && value is double) 
 			{	
 				double res=(double)value;
@@ -23,32 +23,32 @@ namespace Geoids
 				}
 				// Split the absolute value so the sign is carried only by the hemisphere letter.
 				// Example: -12.5 gives 12° 30' 00.00000" S.
-				i=(int)(res);
-				res = (res-i)*60;
-				i1=(int)res;
-				res = (res - i1)* 60;
+				degrees=(int)(res);
+				res = (res-degrees)*60;
+				minutes=(int)res;
+				res = (res - minutes)* 60;
 				// Rounds seconds to five decimals, so 59.999999 can become 60 and has to carry
 				// into minutes and then degrees.
 				res=((int)(res * 1e5+0.5))/1e5;
 				if (res >=60)
 				{
 					res = 0;
-					i1++;
-					if(i1>=60)
+					minutes++;
+					if(minutes>=60)
 					{
-						i1=0;
-						i++;
+						minutes=0;
+						degrees++;
 					}
 				}
 				// Degrees are padded to two digits, enough for latitudes up to 90.
-				string so = String.Format("{0:00}",i);
-				string ss1 = String.Format("{0:00}",i1);
-				string ss2 = String.Format("{0:00.00000}",res);
-				string s1="N";
+				string degreeText = String.Format("{0:00}",degrees);
+				string minuteText = String.Format("{0:00}",minutes);
+				string secondText = String.Format("{0:00.00000}",res);
+				string hemisphere="N";
 				if(sign)
-					s1="S";
-				string st = String.Format("{0}° {1}' {2}\" {3}",so,ss1,ss2,s1);
-				return st;
+					hemisphere="S";
+				string text = String.Format("{0}° {1}' {2}\" {3}",degreeText,minuteText,secondText,hemisphere);
+				return text;
 			}
 			return base.ConvertTo(context, culture, value, destinationType); 
 		} 
@@ -78,8 +78,8 @@ namespace Geoids
 				if(buf.Length == 4)
 				{
 					double dLat = Math.Abs(Convert.ToDouble(buf[0]));	
-					double dLat1 = Convert.ToDouble(buf[1]);
-					double dLat2 = Convert.ToDouble(buf[2]);
+					double minutes = Convert.ToDouble(buf[1]);
+					double seconds = Convert.ToDouble(buf[2]);
 					bool sign = buf[0].Contains("-"); 
 					// Any S in the suffix, or a minus typed on the degrees, makes the value
 					// negative.
@@ -87,7 +87,7 @@ namespace Geoids
 						sign = true;
 					// Minutes and seconds add to the magnitude. Example: 10° 30' 36" gives 10 +
 					// 0.5 + 0.01 = 10.51.
-					dLat = dLat + dLat1/60 + dLat2/3600;
+					dLat = dLat + minutes/60 + seconds/3600;
 					
 					if (sign)
 						dLat =-dLat;
@@ -97,11 +97,11 @@ namespace Geoids
 				if(buf.Length == 3)
 				{
 					double dLat = Math.Abs(Convert.ToDouble(buf[0]));	
-					double dLat1 = Convert.ToDouble(buf[1]);
+					double minutes = Convert.ToDouble(buf[1]);
 					bool sign = buf[0].Contains("-"); 
 					if(buf[2].Contains("S"))
 						sign = true;
-					dLat = dLat + dLat1/60;
+					dLat = dLat + minutes/60;
 					
 					if (sign)
 						dLat =-dLat;
@@ -132,7 +132,7 @@ namespace Geoids
 	{
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture,object value,Type destinationType) 
 		{
-			int i,i1;
+			int degrees,minutes;
 			if (destinationType == typeof(string) && value is double) 
 			{	
 				double res=(double)value;
@@ -142,30 +142,30 @@ namespace Geoids
 					sign = true;
 					res=-res;
 				}
-				i=(int)(res);
-				res = (res-i)*60;
-				i1=(int)res;
-				res = (res - i1)* 60;
+				degrees=(int)(res);
+				res = (res-degrees)*60;
+				minutes=(int)res;
+				res = (res - minutes)* 60;
 				res=((int)(res * 1e5+0.5))/1e5;
 				if (res >=60)
 				{
 					res = 0;
-					i1++;
-					if(i1>=60)
+					minutes++;
+					if(minutes>=60)
 					{
-						i1=0;
-						i++;
+						minutes=0;
+						degrees++;
 					}
 				}
-				string so = String.Format("{0:000}",i);
-				string ss1 = String.Format("{0:00}",i1);
-				string ss2 = String.Format("{0:00.00000}",res);
-				string s1="E";
+				string degreeText = String.Format("{0:000}",degrees);
+				string minuteText = String.Format("{0:00}",minutes);
+				string secondText = String.Format("{0:00.00000}",res);
+				string hemisphere="E";
 				if(sign)
-					s1="W";
+					hemisphere="W";
 				// Unlike latitude, there is no space before the hemisphere letter.
-				string st = String.Format("{0}° {1}' {2}\"{3}",so,ss1,ss2,s1);
-				return st;
+				string text = String.Format("{0}° {1}' {2}\"{3}",degreeText,minuteText,secondText,hemisphere);
+				return text;
 			}
 			return base.ConvertTo(context, culture, value, destinationType); 
 		} 
@@ -191,13 +191,13 @@ namespace Geoids
 				if (buf.Length == 4)
 				{
 					double dLong = Math.Abs(Convert.ToDouble(buf[0]));	
-					double dLong1 = Convert.ToDouble(buf[1]);
-					double dLong2 = Convert.ToDouble(buf[2]);
+					double minutes = Convert.ToDouble(buf[1]);
+					double seconds = Convert.ToDouble(buf[2]);
 					
 					bool sign = buf[0].Contains("-"); 
 					if(buf[3].Contains("W"))
 						sign = true;
-					dLong = dLong + dLong1/60 + dLong2/3600;
+					dLong = dLong + minutes/60 + seconds/3600;
 					
 					
 					if (sign)
@@ -208,11 +208,11 @@ namespace Geoids
 				if(buf.Length == 3)
 				{
 					double dLong = Math.Abs(Convert.ToDouble(buf[0]));	
-					double dLong1 = Convert.ToDouble(buf[1]);
+					double minutes = Convert.ToDouble(buf[1]);
 					bool sign = buf[0].Contains("-"); 
 					if(buf[2].Contains("W"))
 						sign = true;
-					dLong = dLong + dLong1/60;
+					dLong = dLong + minutes/60;
 					
 					if (sign)
 						dLong =-dLong;
