@@ -155,7 +155,7 @@ namespace Geoids
                 // The step is not taken from the stored LatStep; it is recomputed on every read
                 // from the two bounds (narrowed to float) and the number of latitude points, then
                 // shown with two decimals.
-                return Header.FormatDMDeci((CommonStream.ConvertRadToDeg(Header.CalculLatStep((float)commonStream.Header.SouthLat, (float)commonStream.Header.NorthLat, commonStream.Header.NbPointLat))), 2);
+                return Header.FormatDMDeci((CommonStream.ConvertRadToDeg(Header.CalculLatStep((float)commonStream.Header.SouthLat, (float)commonStream.Header.NorthLat, commonStream.Header.NbPointLat))), Header.DisplayMinDecimal);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Geoids
             get
             {
                 if (commonStream == null) return "";
-                return Header.FormatDMDeci((CommonStream.ConvertRadToDeg(Header.CalculLongStep((float)commonStream.Header.WestLong, (float)commonStream.Header.EastLong, commonStream.Header.NbPointLong))), 2);
+                return Header.FormatDMDeci((CommonStream.ConvertRadToDeg(Header.CalculLongStep((float)commonStream.Header.WestLong, (float)commonStream.Header.EastLong, commonStream.Header.NbPointLong))), Header.DisplayMinDecimal);
             }
         }
 

@@ -93,7 +93,7 @@ namespace Geoids
 
                         // A single empty cell rejects the whole block and leaves m_isSquareFull
                         // false.
-                        if (m_square[i].height == 9999000)
+                        if (m_square[i].height == CommonStream.CGNSSGeoidBadHeight)
                         {
                             m_isSquareFull = false;
                             return false;
@@ -119,7 +119,7 @@ namespace Geoids
         {
             for (int i = 0; i < CGNSSGeoidNumberOfLat; i++)
                 for (int j = 0; j < CGNSSGeoidNumberOfLon; j++)
-                    m_grid[j, i] = 9999000;
+                    m_grid[j, i] = CommonStream.CGNSSGeoidBadHeight;
         }
         
         /// <summary>

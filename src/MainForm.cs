@@ -588,12 +588,12 @@ namespace Geoids
             // 25, -5 and -35, then the minimum, before formatting.
             int pas = colorScale.ScalePitch(pcommonStream.Header.MinHeight, pcommonStream.Header.MaxHeight);
 
-            this.level0.Text = ((double)pcommonStream.Header.MaxHeight / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level1.Text = (((double)pcommonStream.Header.MaxHeight - (double)pas) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level2.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 2)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level3.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 3)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level4.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 4)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
-            this.level5.Text = (pcommonStream.Header.MinHeight / 1000d / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", 3)) + " " + GeneralSettings.UnitLabel;
+            this.level0.Text = ((double)pcommonStream.Header.MaxHeight / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level1.Text = (((double)pcommonStream.Header.MaxHeight - (double)pas) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level2.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 2)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level3.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 3)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level4.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 4)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level5.Text = (pcommonStream.Header.MinHeight / 1000d / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
         }
 
        private void CreateImg(CommonStream pcommonStream)
@@ -645,7 +645,7 @@ namespace Geoids
                     for (i = 0; i < pointLongComp; i++)
                     {
 
-                        if (pcommonStream.MapHeight(htID) == 9999000)
+                        if (pcommonStream.MapHeight(htID) == CommonStream.CGNSSGeoidBadHeight)
                         {
                             oldColor = Color.FromArgb(255,255,255); //Création de l'image blanc s'il n'y a pas de point.
                         }

@@ -430,7 +430,7 @@ namespace Geoids {
         /// </summary>
         private int[] tablePoly = new int[270];
         
-        private CoordXY[] tablePts = new CoordXY[31490];
+        private CoordXY[] tablePts = new CoordXY[MaxPoint];
         
         /// <summary>
         /// Loading happens in the constructor, so malformed resource data surfaces as an exception
@@ -502,12 +502,12 @@ namespace Geoids {
         }
         
         /// <summary>
-        /// Divides by 100000, the same figure as WM94DEG2UNIT, then by 57.295779513082323, which is
+        /// Divides by WM94DEG2UNIT (100000), then by 57.295779513082323, which is
         /// 180/π, turning stored units into radians. Example: 4500000 becomes 45 and then about
         /// 0.7854.
         /// </summary>
         private double Convertion(double value) {
-            value = (value / 100000);
+            value = (value / WM94DEG2UNIT);
             value = (value / 57.295779513082323);
             return value;
         }
@@ -658,10 +658,10 @@ namespace Geoids {
         /// </summary>
         public ColorScale(float minValue, float maxValue) {
             if ((maxValue - minValue) != 0) {
-                this.slope = (1270f / (maxValue - minValue));
+                this.slope = (ColorMap.NBCOLORS / (maxValue - minValue));
             }
             else {
-                this.slope = 1270f;
+                this.slope = ColorMap.NBCOLORS;
             }
             coordOrigin = -(this.slope * minValue);
         }
@@ -670,8 +670,8 @@ namespace Geoids {
             // The cast truncates toward zero, and indexes at or above 1270 are held at 1269, so
             // maxValue itself takes the last color.
             int index = ((int)(((this.slope * value) + this.coordOrigin)));
-            if ((index >= 1270)) {
-                index = 1269;
+            if ((index >= ColorMap.NBCOLORS)) {
+                index = ColorMap.NBCOLORS - 1;
             }
             return ColorMap.GetColor(index);
         }
