@@ -47,7 +47,6 @@ namespace Geoids
                 FileInfo inf = new FileInfo(this.FileName);
                 this.Header.FileSize = (inf.Length / (1024)).ToString();
                 listAltitudeCsv = new List<int>();
-                progressbar.Maximum = (int)(inf.Length / (20)) * 3;
                 // Maximum is forced to int.MaxValue, and each parsed line adds Maximum / (4 *
                 // length / 20) to ValueProgress; a file under 20 bytes makes that divisor zero and
                 // ends in the wrong-format exception.
@@ -79,13 +78,13 @@ namespace Geoids
 
                     // Lines with fewer than three fields, or whose first three fields
                     // DoubleParseSep rejects, are skipped.
-                    if (valueCsv.Length >= 3 && DoubleParseSep((string)valueCsv.GetValue(0), out valueHt))
+                    if (valueCsv.Length >= 3 && DoubleParseSep(valueCsv[0], out valueHt))
                     {
                         longitudePoint = valueHt;
-                        if (DoubleParseSep((string)valueCsv.GetValue(1), out valueHt))
+                        if (DoubleParseSep(valueCsv[1], out valueHt))
                         {
                             latitudePoint = valueHt;
-                            if (DoubleParseSep((string)valueCsv.GetValue(2), out valueHt))
+                            if (DoubleParseSep(valueCsv[2], out valueHt))
                             {
                                 // The height is scaled by 1000 and truncated, so 47.1234 becomes
                                 // 47123.
@@ -124,9 +123,7 @@ namespace Geoids
                 Header.LatStep = Header.CalculLatStep((float)Header.SouthLat, (float)Header.NorthLat, Header.NbPointLat);
                 Header.LongStep = Header.CalculLongStep((float)Header.WestLong, (float)Header.EastLong, Header.NbPointLong);
 
-                List<int> listTemp = ReorganisationListeHt(listAlti);
-
-                return listTemp;
+                return ReorganisationListeHt(listAlti);
             }
             catch
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -103,10 +102,8 @@ namespace Geoids
 
         public void CreateListeHtSel(ref CommonStream commonStream, int picturewidth, int pictureheight, ToolStripProgressBar progressbar)
         {
-            List<int> listeHtSel = new List<int>();
             Rectangle rectSel = this.GetSelection();
-            Selection latLongSelection = this.latLongselection;
-            if (latLongSelection != null)
+            if (this.latLongselection != null)
             {
                 int startXTmp, endXTmp, startYTmp, endYTmp;
                 rectSel = FrameSelectionIntoControl.CalculateLatLongSelection(commonStream, picturewidth, pictureheight, rectSel, out startXTmp, out endXTmp, out startYTmp, out endYTmp);
@@ -155,11 +152,9 @@ namespace Geoids
 
         public double GetFileSize(CommonStream commonStream, int picturewidth, int pictureheight)
         {
-            List<int> listeHtSel = new List<int>();
             Rectangle rectSel = this.GetSelection();
-            Selection latLongSelection = this.latLongselection;
             double size;
-            if (latLongSelection != null)
+            if (this.latLongselection != null)
             {
                 int startXTmp, endXTmp, startYTmp, endYTmp;
                 rectSel = FrameSelectionIntoControl.CalculateLatLongSelection(commonStream, picturewidth, pictureheight, rectSel, out startXTmp, out endXTmp, out startYTmp, out endYTmp);
@@ -174,7 +169,7 @@ namespace Geoids
                     // two decimals.
                     if (((FrameSelectionIntoControl.SizeHeader + size) / 1024.0) > 0.5)
                     {
-                        return Math.Round(((FrameSelectionIntoControl.SizeHeader + size) / 1024.0), 0); ;
+                        return Math.Round(((FrameSelectionIntoControl.SizeHeader + size) / 1024.0), 0);
                     }
                     return Math.Round(((FrameSelectionIntoControl.SizeHeader + size) / 1024.0), 2);
                 }
@@ -242,8 +237,8 @@ namespace Geoids
 
             // Pixels are mapped onto grid indices by spreading NbPoint - 1 intervals over the
             // picture size. For example, 361 points over 720 px gives a ratio of 0.5.
-            ratioLong = (double)(commonStream.Header.NbPointLong - 1d) / picturewidth;
-            ratioLat = (double)(commonStream.Header.NbPointLat - 1d) / pictureheight;
+            ratioLong = (commonStream.Header.NbPointLong - 1d) / picturewidth;
+            ratioLat = (commonStream.Header.NbPointLat - 1d) / pictureheight;
 
             if (rectSel.X >= 0)
                 pointStartLong = (int)(Math.Truncate(rectSel.X * ratioLong + 0.5));
@@ -255,7 +250,7 @@ namespace Geoids
             if (rectSel.X + rectSel.Width < picturewidth)
                 pointEndLong = (int)(Math.Truncate((rectSel.X + rectSel.Width) * ratioLong));
             else
-                pointEndLong = (int)Math.Round((double)picturewidth * ratioLong);
+                pointEndLong = (int)Math.Round(picturewidth * ratioLong);
 
             // The latitude indices follow the same rules as longitude: a start above the picture
             // becomes 0, and an end edge past the bottom takes the last row.
@@ -267,7 +262,7 @@ namespace Geoids
             if (rectSel.Y + rectSel.Height < pictureheight)
                 pointEndLat = (int)(Math.Truncate((rectSel.Y + rectSel.Height) * ratioLat));
             else
-                pointEndLat = (int)Math.Round((double)pictureheight * ratioLat);
+                pointEndLat = (int)Math.Round(pictureheight * ratioLat);
 
             return rectSel;
         }

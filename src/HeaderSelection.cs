@@ -34,7 +34,7 @@ namespace Geoids
 				// GSF size is estimated as 9/4 of the GEO size. Example: 400 gives 900 KB.
 				// Non-numeric size shows "?".
 				if(Int32.TryParse(size,out i))
-					return ((int)(i*9/4)).ToString()+" KB";
+					return (i*9/4).ToString()+" KB";
 				return "?";}
 		}
 

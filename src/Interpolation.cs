@@ -425,16 +425,16 @@ namespace Geoids
         int interpol(double xlat, double xlon)
         {
             double dTemp = -999;
-            double z0 = (float)m_square[0].height;
-            double z1 = (float)m_square[1].height;
-            double z2 = (float)m_square[2].height;
-            double z3 = (float)m_square[3].height;
-            double z4 = (float)m_square[4].height;
-            double z5 = (float)m_square[5].height;
+            double z0 = m_square[0].height;
+            double z1 = m_square[1].height;
+            double z2 = m_square[2].height;
+            double z3 = m_square[3].height;
+            double z4 = m_square[4].height;
+            double z5 = m_square[5].height;
 
-            double z6 = (float)m_square[6].height;
-            double z7 = (float)m_square[7].height;
-            double z8 = (float)m_square[8].height;
+            double z6 = m_square[6].height;
+            double z7 = m_square[7].height;
+            double z8 = m_square[8].height;
 
             double xtemp, binterp, xrel, yrel;
 
@@ -462,7 +462,7 @@ namespace Geoids
             double s, ss;
             s = f1 - f0;
             ss = f2 - f1;
-            return f0 + (double)x * s + 0.5 * (double)x * ((double)x - 1.0) * (ss - s);
+            return f0 + x * s + 0.5 * x * (x - 1.0) * (ss - s);
         }
     }
 }

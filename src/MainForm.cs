@@ -589,10 +589,10 @@ namespace Geoids
             int pas = colorScale.ScalePitch(pcommonStream.Header.MinHeight, pcommonStream.Header.MaxHeight);
 
             this.level0.Text = ((double)pcommonStream.Header.MaxHeight / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
-            this.level1.Text = (((double)pcommonStream.Header.MaxHeight - (double)pas) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
-            this.level2.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 2)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
-            this.level3.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 3)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
-            this.level4.Text = (((double)pcommonStream.Header.MaxHeight - (double)(pas * 4)) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level1.Text = (((double)pcommonStream.Header.MaxHeight - pas) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level2.Text = (((double)pcommonStream.Header.MaxHeight - pas * 2) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level3.Text = (((double)pcommonStream.Header.MaxHeight - pas * 3) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
+            this.level4.Text = (((double)pcommonStream.Header.MaxHeight - pas * 4) / 1000 / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
             this.level5.Text = (pcommonStream.Header.MinHeight / 1000d / GeneralSettings.MetersPerUnits).ToString(Header.FormatDeci("#0", Header.DisplayDecimal)) + " " + GeneralSettings.UnitLabel;
         }
 
@@ -631,8 +631,8 @@ namespace Geoids
                 // modul is NbPointLong mod rate, the columns a compressed row never reaches. With
                 // 2881 and 3 it is 1, and the bitmap is 960 by 480.
                 Math.DivRem(pcommonStream.Header.NbPointLong, compressPictureRate, out modul);
-                int pointLongComp = (int)(pcommonStream.Header.NbPointLong / compressPictureRate);  //Nombre de points compressés en longitude.
-                int pointLatComp = (int)(pcommonStream.Header.NbPointLat / compressPictureRate);  //Nombre de points compressés en latitude.
+                int pointLongComp = pcommonStream.Header.NbPointLong / compressPictureRate;  //Nombre de points compressés en longitude.
+                int pointLatComp = pcommonStream.Header.NbPointLat / compressPictureRate;  //Nombre de points compressés en latitude.
 
                 bitmapHeight = new Bitmap(pointLongComp, pointLatComp); //réduction de la taille de l'image à afficher.
 

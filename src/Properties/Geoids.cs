@@ -264,7 +264,7 @@ namespace Geoids {
                 // The bar and the message loop are refreshed only when i is a multiple of 1000.
                 // DoEvents therefore barely slows the scan, yet the window can still repaint and
                 // respond.
-                if ((System.Math.IEEERemainder(((double)(i)), 1000) == 0)) {
+                if ((System.Math.IEEERemainder(i, 1000) == 0)) {
                     progressbar.Value = ((int)(this.ValueProgress));
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -312,7 +312,6 @@ namespace Geoids {
             }
 
             //Lecture du nom du Geoid
-            buffer = new char[9];
             // Characters are appended to whatever NomGeoid already holds, with a null start
             // counting as empty, so decoding into a Header that already has a name extends it. At
             // the end of the stream ReadChars returns fewer than 9 characters, and the indexing
@@ -323,7 +322,6 @@ namespace Geoids {
             }
                 
             //Lecture du commentaire
-            buffer = new char[49];
             buffer = fileReader.ReadChars(49);
             for (i = 0; (i < 49); i++) {
                 // Null characters padding the description are dropped, while the name and date
@@ -334,7 +332,6 @@ namespace Geoids {
             }
                 
             //Lecture de la date
-            buffer = new char[18];
             buffer = fileReader.ReadChars(18);
             for (i = 0; (i < 18); i++) {
                 this.Header.Date = (this.Header.Date + buffer[i]);
@@ -464,7 +461,6 @@ namespace Geoids {
         }
         
         private void OpenAllCoast() {
-            System.IO.FileStream fileStreamData = null;
             System.IO.BinaryReader buffReader = null;
             
             try {
@@ -494,9 +490,6 @@ namespace Geoids {
             finally {
                 if ((buffReader != null)) {
                     buffReader.Close();
-                }
-                if ((fileStreamData != null)) {
-                    fileStreamData.Close();
                 }
             }
         }
@@ -1008,7 +1001,7 @@ namespace Geoids {
             // A single point gives a zero divisor, which yields infinity or NaN rather than an
             // exception. Example: south 0.7, north 0.9 and 101 points give about 0.002.
             return ((northlat - southlat) 
-                        / ((int)(numbPoint - 1)));
+                        / (numbPoint - 1));
         }
         
         /// <summary>
@@ -1024,10 +1017,10 @@ namespace Geoids {
             // 2π is added to east before subtracting.
             double value;
             if (westlong > eastlong) {
-                value = ((westlong - (2 * System.Math.PI + eastlong)) / (int)(numbPoint - 1));
+                value = ((westlong - (2 * System.Math.PI + eastlong)) / (numbPoint - 1));
             }
             else {
-                value = ((westlong - eastlong) / (int)(numbPoint - 1));
+                value = ((westlong - eastlong) / (numbPoint - 1));
             }
             return value;
         }
