@@ -14,13 +14,12 @@ namespace Geoids
         {
             if ((destinationType == typeof(string)) && (value is double))
             {
-                double value1 = (double)value;
                 // Math.Round rounds midpoints to even. string.Format then uses the current culture
                 // rather than the culture argument, so 1.23456 shows as 1.235 where the separator
                 // is a point.
-                double test = Math.Round(value1, 3);
+                double rounded = Math.Round((double)value, 3);
 
-                return string.Format("{0:0.000}", test);
+                return string.Format("{0:0.000}", rounded);
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
@@ -38,8 +37,7 @@ namespace Geoids
         {
             if (value is string)
             {
-                string value1 = value as string;
-                return Convert.ToDouble(value1);
+                return Convert.ToDouble((string)value);
             }
             return base.ConvertFrom(context, culture, value);
         }

@@ -14,12 +14,11 @@ namespace Geoids
         {
             if ((destinationType == typeof(string)) && (value is double))
             {
-                double value1 = (double)value;
                 // Rounding happens before formatting, so 3.14159 shows as 3.1; string.Format uses
                 // the current culture, not the culture argument.
-                double test = Math.Round(value1, 1);
+                double rounded = Math.Round((double)value, 1);
 
-                return string.Format("{0:0.0}", test);
+                return string.Format("{0:0.0}", rounded);
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
@@ -37,9 +36,8 @@ namespace Geoids
         {
             if (value is string)
             {
-                string value1 = (string)value;
                 // Parsing uses the current culture and throws on text that is not a number.
-                return Convert.ToDouble(value1);
+                return Convert.ToDouble((string)value);
             }
             return base.ConvertFrom(context, culture, value);
         }

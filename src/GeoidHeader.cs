@@ -9,8 +9,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Resources;
-using System.Reflection;
 
 namespace Geoids
 {
@@ -26,7 +24,6 @@ namespace Geoids
         /// </summary>
         public const int MaxCharDesc = 49;
 
-        private ResourceManager ressourceManager;
         /// <summary>
         /// Stays null until IniInfo is called; every getter tests it first, so an empty grid can
         /// still be displayed.
@@ -93,7 +90,6 @@ namespace Geoids
                     commonStream.Header.Description = value;
                 else
                 {
-                    ressourceManager = new ResourceManager("Geoids.MainForm", Assembly.GetExecutingAssembly());
                     MessageBox.Show(Geoids.Properties.Resources.MaxNumberDescription, Geoids.Properties.Resources.WindowError);
                     commonStream.Header.Description = value.Substring(0, MaxCharDesc);
                 }
