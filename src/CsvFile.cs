@@ -152,7 +152,6 @@ namespace Geoids
             // decrease.
             List<double> dataLatStep = new List<double>(), dataLongStep = new List<double>();
             List<int> countStepLat = new List<int>(), countStepLong = new List<int>();
-            int cpLatSup = 0, cpLatInf = 0, cpLongSup = 0, cpLongInf = 0;
             int indexStepLat = 0, indexStepLong = 0;
             int maxPointStepLat = 0, maxPointStepLong = 0;
             for (int i = 1; i < points.Count; i++)
@@ -160,8 +159,6 @@ namespace Geoids
                 dataLatStep.Add(points[i - 1].Lat - points[i].Lat);
                 if (Math.Abs(dataLatStep[i - 1]) > epsilon)
                 {
-                    if (dataLatStep[i - 1] > 0) cpLatSup++;
-                    else cpLatInf++;
                     double val = dataLatStep[i - 1];
                     countStepLat.Add(dataLatStep.FindAll(d => d == val).Count);
                 }
@@ -171,10 +168,6 @@ namespace Geoids
                 dataLongStep.Add(points[i - 1].Long - points[i].Long);
                 if (Math.Abs(dataLongStep[i - 1]) > epsilon)
                 {
-                    if (dataLongStep[i - 1] > 0)
-                        cpLongSup++;
-                    else
-                        cpLongInf++;
                     double val = dataLongStep[i - 1];
                     countStepLong.Add(dataLongStep.FindAll(d => d == val).Count);
                 }
