@@ -580,7 +580,7 @@ namespace Geoids
 
         private void DisplayScale(CommonStream pcommonStream)
         {
-            CalculatedisplayScale(pcommonStream);
+            CalculateDisplayScale(pcommonStream);
 
             // level0 shows the maximum, level1 to level4 step down by the pitch from ScalePitch,
             // and level5 shows the minimum, each divided by 1000 and by MetersPerUnits. For
@@ -606,7 +606,7 @@ namespace Geoids
             {
                 int i = 0, j = 0;
                 isImgCreating = true;
-                Color oldColor = new Color();
+                Color pixelColor = new Color();
 
                 int ctrMessagePointId = 1;
 
@@ -647,15 +647,15 @@ namespace Geoids
 
                         if (pcommonStream.MapHeight(htID) == CommonStream.CGNSSGeoidBadHeight)
                         {
-                            oldColor = Color.FromArgb(255,255,255); //Création de l'image blanc s'il n'y a pas de point.
+                            pixelColor = Color.FromArgb(255,255,255); //Création de l'image blanc s'il n'y a pas de point.
                         }
                         else
                         {
-                            oldColor = this.colorScale.GetColorForValue(pcommonStream.MapHeight(htID));
+                            pixelColor = this.colorScale.GetColorForValue(pcommonStream.MapHeight(htID));
 
                         }
 
-                        bitmapHeight.SetPixel(i, j, oldColor);
+                        bitmapHeight.SetPixel(i, j, pixelColor);
                         // Each pixel stands for rate by rate grid points, so progress advances by
                         // rate squared times twice the per-point increment.
                         pcommonStream.ValueProgress += ((2 * pcommonStream.ScaleIncrementProgressbar) * compressPictureRate * compressPictureRate);
@@ -855,10 +855,10 @@ namespace Geoids
 
         private void splitContainerPicturing_Panel2_SizeChanged(object sender, EventArgs e)
         {
-            CalculatedisplayScale(commonStream);
+            CalculateDisplayScale(commonStream);
         }
 
-        private void CalculatedisplayScale(CommonStream pcommonStream)
+        private void CalculateDisplayScale(CommonStream pcommonStream)
         {
             // Spaces level1 to level4 at fifths of the main split container's right panel, centred
             // on each mark; level0 and level5 keep their designer positions. For example, a height

@@ -477,7 +477,7 @@ namespace Geoids {
                         lon = buffReader.ReadInt32();
                         // Latitude goes to X and longitude to Y of CoordXY, both converted to
                         // radians.
-                        this.tablePts[i] = new CoordXY(this.Convertion(lat), this.Convertion(lon));
+                        this.tablePts[i] = new CoordXY(this.ConvertToRadians(lat), this.ConvertToRadians(lon));
                     }
                     for (int j = 0; (j < MaxPoly); j++) {
                         this.tablePoly[j] = buffReader.ReadInt32();
@@ -499,7 +499,7 @@ namespace Geoids {
         /// 180/π, turning stored units into radians. Example: 4500000 becomes 45 and then about
         /// 0.7854.
         /// </summary>
-        private double Convertion(double value) {
+        private double ConvertToRadians(double value) {
             value = (value / WM94DEG2UNIT);
             value = (value / 57.295779513082323);
             return value;
