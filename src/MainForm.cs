@@ -501,9 +501,9 @@ namespace Geoids
                     ProgressBar.Maximum = int.MaxValue;
                     commonStream.ValueProgress = 0;
                     
-                    // Collects the selected heights from the frame, passing the picture size so
-                    // pixel positions can be related to the grid, before either writer is called
-                    // with its selection flag set.
+                    // Sets the selection header's bounds, point counts and window from the frame,
+                    // passing the picture size so pixel positions can be related to the grid,
+                    // before either writer is called with its selection flag set.
                     selectionIntoPicture.CreateListeHtSel(ref commonStream, this.pictureBoxHeightImage.Width, this.pictureBoxHeightImage.Height, ProgressBar);
                    
                     switch (Path.GetExtension(saveFileDialog1.FileName).ToLower())
