@@ -213,8 +213,7 @@ namespace Geoids {
             }
             catch (System.Exception e) {           
                 // Les fonctions précedentes ont déjà généré un message
-                if ((e.Message != string.Empty) 
-                            || (e.Message != "")) {
+                if ((e.Message != string.Empty)) {
                     // Every exception from the steps above is rethrown as a plain Exception
                     // carrying the same message. This covers WrongFormat, AlreadyOpen and reader
                     // errors such as the stream ending early. Only an empty message falls through
